@@ -171,14 +171,14 @@ namespace SimpleErectricPowerChecker
         /// <returns>電圧初期値</returns>  
         private double DEVICE_VOLT_DEFAULT(CLUCommand.DeviceKindEnum DeviceKind)
         {
-            // Only CLSC_50, CLSCU_50 and DCTA_12V have a default, and any other kind gives 0.0.
-            // The callers here pass CLSCU_50 or DCTA_12V.
+            // Only UNIDENTIFIED, ZN_CTC11 and ZN_DCC11 have a default, and any other kind gives 0.0.
+            // The callers here pass ZN_CTC11 or ZN_DCC11.
             double dblVolt = 0.0;
-            if (DeviceKind.Equals(DeviceKindEnum.CLSC_50) || DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+            if (DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
             {
                 dblVolt = 100.0;
             }
-            else if (DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            else if (DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 dblVolt = 12.0;
             }
@@ -191,14 +191,14 @@ namespace SimpleErectricPowerChecker
         /// <returns>電圧最大値</returns>  
         private double DEVICE_VOLT_MAX(CLUCommand.DeviceKindEnum DeviceKind)
         {
-            // Upper voltage limit used by the Leave checks: 6500.0 for CLSC_50/CLSCU_50 and 500.0
-            // for DCTA_12V. Any other kind gives 0.0, so every entry fails the range check.
+            // Upper voltage limit used by the Leave checks: 6500.0 for UNIDENTIFIED/ZN_CTC11 and 500.0
+            // for ZN_DCC11. Any other kind gives 0.0, so every entry fails the range check.
             double dblVolt = 0.0;
-            if (DeviceKind.Equals(DeviceKindEnum.CLSC_50) || DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+            if (DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
             {
                 dblVolt = 6500.0;
             }
-            else if (DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            else if (DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 dblVolt = 500.0;
             }
@@ -218,14 +218,14 @@ namespace SimpleErectricPowerChecker
             String strMode = string.Empty;
             string[] strMode1 = { "1: 1p2、100V、50Hz、PF=0.8", "2: 3p3、220V、50Hz、PF=0.8", "3: 1p2、100V、60Hz、PF=0.8", "4: 3p3、220V、60Hz、PF=0.8", "5: User Setting" };
             string[] strMode2 = { "1: 12V ", "2: 24V ", "3: User Setting" };
-            if (DeviceKind.Equals(DeviceKindEnum.CLSC_50) || DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+            if (DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
             {
                 if (intItemIdx >= 0 && intItemIdx < strMode1.Length)
                 {
                     strMode = strMode1[intItemIdx];
                 }
             }
-            else if (DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            else if (DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 if (intItemIdx >= 0 && intItemIdx < strMode2.Length)
                 {
@@ -334,7 +334,7 @@ namespace SimpleErectricPowerChecker
                       + ver.ProductBuildPart.ToString();
             
             //接続機器を未接続状態に設定する
-            CLUDeviceInfo.DeviceKind = DeviceKindEnum.CLSC_50;
+            CLUDeviceInfo.DeviceKind = DeviceKindEnum.UNIDENTIFIED;
             
             //接続パラメータを保存済みの値に初期化する。
             CLUCommandIF.Node = Settings.Default.Node;
@@ -368,7 +368,7 @@ namespace SimpleErectricPowerChecker
             TraceWriter.IsOutPutProcessingLog = Settings.Default.IsOutPutProcessingLog;
             TraceWriter.IsOutPutErrorLog = Settings.Default.IsOutPutErrorLog;
             //直近に実施した機器の設定初期値
-            bfrConnectDevKind = DeviceKindEnum.CLSC_50;
+            bfrConnectDevKind = DeviceKindEnum.UNIDENTIFIED;
         }
 
         /// <summary>
@@ -380,7 +380,7 @@ namespace SimpleErectricPowerChecker
         {
             if (initialize)
             {
-                bfrConnectDevKind = DeviceKindEnum.CLSC_50;
+                bfrConnectDevKind = DeviceKindEnum.UNIDENTIFIED;
             }
             else
             {
@@ -392,20 +392,20 @@ namespace SimpleErectricPowerChecker
                 }
             }
             // The type, frequency and memory lists are refilled only while bfrConnectDevKind still
-            // holds CLSC_50, its starting value. Once another kind has been recorded, these lists
+            // holds UNIDENTIFIED, its starting value. Once another kind has been recorded, these lists
             // keep the items they already have.
-            if (bfrConnectDevKind.Equals(DeviceKindEnum.CLSC_50))
+            if (bfrConnectDevKind.Equals(DeviceKindEnum.UNIDENTIFIED))
             {
                 //適用回路プルダウンリストの編集
                 this.CmbDeviceSettingType.Items.Clear();
-                this.CmbDeviceSettingType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type1));
-                this.CmbDeviceSettingType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type3));
+                this.CmbDeviceSettingType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type1p2));
+                this.CmbDeviceSettingType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type3p3));
                 this.CmbDeviceSettingType.SelectedIndex = 0;
 
                 //周波数プルダウンリストの編集
                 this.CmbDeviceSettingFreq.Items.Clear();
-                this.CmbDeviceSettingFreq.Items.Add(DeviceSettingInformation.FreqTStr(DeviceSettingInformation.FreqT.Hz50));
-                this.CmbDeviceSettingFreq.Items.Add(DeviceSettingInformation.FreqTStr(DeviceSettingInformation.FreqT.Hz60));
+                this.CmbDeviceSettingFreq.Items.Add(DeviceSettingInformation.FreqTStr(DeviceSettingInformation.FreqT.Freq50));
+                this.CmbDeviceSettingFreq.Items.Add(DeviceSettingInformation.FreqTStr(DeviceSettingInformation.FreqT.Freq60));
                 this.CmbDeviceSettingFreq.SelectedIndex = 0;
 
                 //収録モード選択
@@ -414,17 +414,17 @@ namespace SimpleErectricPowerChecker
                 this.CmbDeviceSettingMemory.Items.Add(DEVICE_SETTING_MEMORY(1));
                 this.CmbDeviceSettingMemory.SelectedIndex = 0;
             }
-            if (KindEnum.Equals(DeviceKindEnum.CLSC_50) || KindEnum.Equals(DeviceKindEnum.CLSCU_50))
+            if (KindEnum.Equals(DeviceKindEnum.UNIDENTIFIED) || KindEnum.Equals(DeviceKindEnum.ZN_CTC11))
             {
                 //「動作モード」ラベル
                 this.LblDeviceSettingMode.Text = "動作モード";
                 //「動作モード」プルダウンリスト
                 this.CmbDeviceSettingMode.Items.Clear();
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 0));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 1));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 2));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 3));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 4));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 0));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 1));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 2));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 3));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 4));
                 // Setting index 0 after Clear moves the index from -1, which raises
                 // CmbDeviceSettingMode_SelectedIndexChanged. That handler enables or disables the
                 // user-setting fields and writes mode 1 presets. The explicit defaults set below
@@ -434,7 +434,7 @@ namespace SimpleErectricPowerChecker
                 this.LblDeviceSettingVoltage.Location = new Point(15, 74);
                 this.TxtDeviceSettingVoltage.Location = new Point(204, 71);
                 //「電圧(V)」テキスト値と入力規制
-                this.TxtDeviceSettingVoltage.Text = DEVICE_VOLT_DEFAULT(DeviceKindEnum.CLSCU_50).ToString("0.0");
+                this.TxtDeviceSettingVoltage.Text = DEVICE_VOLT_DEFAULT(DeviceKindEnum.ZN_CTC11).ToString("0.0");
                 // An empty ContextMenu replaces the default cut and paste menu, so no right-click
                 // menu appears for this field.
                 this.TxtDeviceSettingVoltage.ContextMenu = new ContextMenu();
@@ -453,14 +453,14 @@ namespace SimpleErectricPowerChecker
                 this.TxtDeviceSettingPF.ContextMenu = new ContextMenu();
                 //「記録間隔"(sec)"」プルダウンリストの編集
                 List<CmbItemInterval> ItemsIntervals = new List<CmbItemInterval>();
-                ItemsIntervals.Add(new CmbItemInterval(0, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T1Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(1, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T5Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(2, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T10Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(3, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T20Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(4, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T30Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(5, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T60Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(6, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T300Sec)));
-                // Items carry their index as the value. The DCTA_12V list adds 100 ms in front, so
+                ItemsIntervals.Add(new CmbItemInterval(0, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval1s)));
+                ItemsIntervals.Add(new CmbItemInterval(1, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval2s)));
+                ItemsIntervals.Add(new CmbItemInterval(2, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval5s)));
+                ItemsIntervals.Add(new CmbItemInterval(3, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval10s)));
+                ItemsIntervals.Add(new CmbItemInterval(4, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval20s)));
+                ItemsIntervals.Add(new CmbItemInterval(5, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval30s)));
+                ItemsIntervals.Add(new CmbItemInterval(6, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval60s)));
+                // Items carry their index as the value. The ZN_DCC11 list adds 500 ms in front, so
                 // the same index means a different interval for each kind.
                 this.CmbDeviceSettingInterval.DataSource = ItemsIntervals;
                 this.CmbDeviceSettingInterval.ValueMember = CmbItemInterval.ITEM_VALUE_NAME;
@@ -479,25 +479,25 @@ namespace SimpleErectricPowerChecker
                 this.GrpBxDeviceSettingZeroAdj.Visible = false;
 
                 //デバイスの設定値を取得して表示する。
-                if (KindEnum.Equals(DeviceKindEnum.CLSCU_50))
+                if (KindEnum.Equals(DeviceKindEnum.ZN_CTC11))
                 {
                     //デバイスの設定値を取得して表示する。
                     DownloadDeviceSetting();
                 }
             }
-            else if (KindEnum.Equals(DeviceKindEnum.DCTA_12V))
+            else if (KindEnum.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 //「動作モード」プルダウンリスト
                 this.CmbDeviceSettingMode.Items.Clear();
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 0));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 1));
-                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 2));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 0));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 1));
+                this.CmbDeviceSettingMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 2));
                 this.CmbDeviceSettingMode.SelectedIndex = 0;
                 //「電圧(V)」ラベルと入力フィールドの表示位置
                 this.LblDeviceSettingVoltage.Location = new Point(15, 49);
                 this.TxtDeviceSettingVoltage.Location = new Point(204, 46);
                 //「電圧(V)」テキスト値と入力規制
-                this.TxtDeviceSettingVoltage.Text = DEVICE_VOLT_DEFAULT(DeviceKindEnum.DCTA_12V).ToString("0.0");
+                this.TxtDeviceSettingVoltage.Text = DEVICE_VOLT_DEFAULT(DeviceKindEnum.ZN_DCC11).ToString("0.0");
                 this.TxtDeviceSettingVoltage.ContextMenu = new ContextMenu();
                 //「適用回路」ラベルとプルダウンリストの表示制御
                 this.LblDeviceSettingType.Visible = false;
@@ -513,14 +513,14 @@ namespace SimpleErectricPowerChecker
                 this.TxtDeviceSettingPF.Text = "";
                 //「記録間隔"(sec)"」プルダウンリストの編集
                 List<CmbItemInterval> ItemsIntervals = new List<CmbItemInterval>();
-                ItemsIntervals.Add(new CmbItemInterval(0, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T100msec)));
-                ItemsIntervals.Add(new CmbItemInterval(1, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T1Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(2, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T5Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(3, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T10Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(4, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T20Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(5, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T30Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(6, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T60Sec)));
-                ItemsIntervals.Add(new CmbItemInterval(7, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.T300Sec)));
+                ItemsIntervals.Add(new CmbItemInterval(0, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval500ms)));
+                ItemsIntervals.Add(new CmbItemInterval(1, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval1s)));
+                ItemsIntervals.Add(new CmbItemInterval(2, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval2s)));
+                ItemsIntervals.Add(new CmbItemInterval(3, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval5s)));
+                ItemsIntervals.Add(new CmbItemInterval(4, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval10s)));
+                ItemsIntervals.Add(new CmbItemInterval(5, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval20s)));
+                ItemsIntervals.Add(new CmbItemInterval(6, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval30s)));
+                ItemsIntervals.Add(new CmbItemInterval(7, DeviceSettingInformation.IntervalTToStr(DeviceSettingInformation.IntervalT.Interval60s)));
                 this.CmbDeviceSettingInterval.DataSource = ItemsIntervals;
                 this.CmbDeviceSettingInterval.ValueMember = CmbItemInterval.ITEM_VALUE_NAME;
                 this.CmbDeviceSettingInterval.DisplayMember = CmbItemInterval.ITEM_DISPVALUE_NAME;
@@ -551,7 +551,7 @@ namespace SimpleErectricPowerChecker
         {
             if (initialize)
             {
-                bfrConnectDevKind = DeviceKindEnum.CLSC_50;
+                bfrConnectDevKind = DeviceKindEnum.UNIDENTIFIED;
             }
             else
             {
@@ -560,17 +560,17 @@ namespace SimpleErectricPowerChecker
                     return;//直前の表示内容において、有効な値が存在しなかったため、コンボボックスの初期化を行わない。
                 }
             }
-            if (bfrConnectDevKind.Equals(DeviceKindEnum.CLSC_50))
+            if (bfrConnectDevKind.Equals(DeviceKindEnum.UNIDENTIFIED))
             {
                 //適用回路プルダウンリストの編集
                 this.CmbMeasurementParamsType.Items.Clear();
-                this.CmbMeasurementParamsType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type1));
-                this.CmbMeasurementParamsType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type3));
+                this.CmbMeasurementParamsType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type1p2));
+                this.CmbMeasurementParamsType.Items.Add(DeviceSettingInformation.TypeTStr(DeviceSettingInformation.TypeT.Type3p3));
                 this.CmbMeasurementParamsType.SelectedIndex = 0;
             }
-            if (KindEnum.Equals(DeviceKindEnum.CLSC_50) || KindEnum.Equals(DeviceKindEnum.CLSCU_50))
+            if (KindEnum.Equals(DeviceKindEnum.UNIDENTIFIED) || KindEnum.Equals(DeviceKindEnum.ZN_CTC11))
             {
-                // DCTA_12V data is view only: the tab title drops "修正", the parameter fields are
+                // ZN_DCC11 data is view only: the tab title drops "修正", the parameter fields are
                 // hidden and the save button is hidden.
                 this.TabCtlDataView.TabPages["TabPgDataView"].Text = "データ閲覧/修正";
                 //「適用回路」ラベルとプルダウンリストの表示制御
@@ -596,11 +596,11 @@ namespace SimpleErectricPowerChecker
                 // index from the file header and its handler writes the mode back.
                 this.CmbMeasurementParamsMode.Visible = false;
                 this.CmbMeasurementParamsMode.Items.Clear();
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 0));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 1));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 2));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 3));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.CLSCU_50, 4));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 0));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 1));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 2));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 3));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_CTC11, 4));
                 this.CmbMeasurementParamsMode.SelectedIndex = 0;
                 //「計測開始日時」を表示する。
                 this.LblBeginDateTime.Location = new Point(48, 127);
@@ -623,7 +623,7 @@ namespace SimpleErectricPowerChecker
                 // anchoring keeps that gap when the window is resized.
                 this.BntImageFileToFile.Anchor = ((AnchorStyles.Bottom | AnchorStyles.Right));
             }
-            else if (KindEnum.Equals(DeviceKindEnum.DCTA_12V))
+            else if (KindEnum.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 this.TabCtlDataView.TabPages["TabPgDataView"].Text = "データ閲覧";
                 //「適用回路」ラベルとプルダウンリストの表示制御
@@ -645,9 +645,9 @@ namespace SimpleErectricPowerChecker
                 this.LblMeasurementParamatersMode.Visible = false;
                 this.CmbMeasurementParamsMode.Visible = false;
                 this.CmbMeasurementParamsMode.Items.Clear();
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 0));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 1));
-                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.DCTA_12V, 2));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 0));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 1));
+                this.CmbMeasurementParamsMode.Items.Add(DEVICE_SETTING_MODE(DeviceKindEnum.ZN_DCC11, 2));
                 this.CmbMeasurementParamsMode.SelectedIndex = 0;
                 //「計測開始日時」を表示する。
                 this.LblBeginDateTime.Location = new Point(48, 27);
@@ -680,8 +680,8 @@ namespace SimpleErectricPowerChecker
         private void SimpleErectricPowerChecker_Load(object sender, EventArgs e)
         {
             //初期表示
-            DispChangeDeviceSetting(CLUCommand.DeviceKindEnum.CLSC_50, true);
-            DispChangeDeviceData(CLUCommand.DeviceKindEnum.CLSC_50, true);
+            DispChangeDeviceSetting(CLUCommand.DeviceKindEnum.UNIDENTIFIED, true);
+            DispChangeDeviceData(CLUCommand.DeviceKindEnum.UNIDENTIFIED, true);
             InitChart();
 
             //初回接続デバイスの検索
@@ -1269,14 +1269,14 @@ namespace SimpleErectricPowerChecker
                 TxtDeviceSettingVoltage.Text = DevInfo.Voltage.ToString("F1");
                 CmbDeviceSettingFreq.SelectedIndex = (int)(DevInfo.Freq);
                 TxtDeviceSettingPF.Text = DevInfo.PF.ToString("F2");
-                // The interval list differs by kind (DCTA_12V has 100 ms first), so the device
+                // The interval list differs by kind (ZN_DCC11 has 500 ms first), so the device
                 // value is turned into an index through IntervalTToIndex using the device kind.
                 CmbDeviceSettingInterval.SelectedIndex = DeviceSettingInformation.IntervalTToIndex(CLUDeviceInfo.DeviceKind, DevInfo.Interval);
                 TxtDeviceSettingLowCut.Text = DevInfo.LowCut.ToString("F1");
                 CmbDeviceSettingMemory.SelectedIndex = (int)(DevInfo.Memory);
-                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
                 {
-                    // The zero-adjustment value is read only for DCTA_12V, the only kind whose
+                    // The zero-adjustment value is read only for ZN_DCC11, the only kind whose
                     // panel shows it.
                     float ZeroAdjSettings = CLUCommandIF.Instance.GetZeroAdjSettings();
                     TxtDeviceSettingZeroAdj.Text = ZeroAdjSettings.ToString();
@@ -1296,12 +1296,12 @@ namespace SimpleErectricPowerChecker
         /// </summary>
         private void BtmUpload_Click(object sender, EventArgs e)
         {
-            // The user-setting entry is the last mode item: index 4 for CLSC_50/CLSCU_50 and index
-            // 2 for DCTA_12V, matching the lists built by DEVICE_SETTING_MODE. Only that entry
+            // The user-setting entry is the last mode item: index 4 for UNIDENTIFIED/ZN_CTC11 and index
+            // 2 for ZN_DCC11, matching the lists built by DEVICE_SETTING_MODE. Only that entry
             // sends the individual circuit fields. Every other mode sends its mode number (index +
             // 1) with interval, low cut and memory.
             int UserSetIndex = 4;
-            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 UserSetIndex = 2;
             }
@@ -1350,11 +1350,11 @@ namespace SimpleErectricPowerChecker
             try
             {
                 String strFilterString = @"データ ファイル|*.csv";
-                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
                 {
                     strFilterString = "CTC " + strFilterString;
                 }
-                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
                 {
                     strFilterString = "DCC " + strFilterString;
                 }
@@ -1406,11 +1406,11 @@ namespace SimpleErectricPowerChecker
             try
             {
                 String strFilterString = @"データ ファイル|*.csv";
-                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
                 {
                     strFilterString = "CTC " + strFilterString;
                 }
-                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
                 {
                     strFilterString = "DCC " + strFilterString;
                 }
@@ -1472,7 +1472,7 @@ namespace SimpleErectricPowerChecker
             // Fields are editable only for the user-setting entry. The mode is written back into
             // the loaded header, and for modes other than 5 (index 4) the fields are refilled from
             // the header before redrawing.
-            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 iUserSetIndex = 2;
             }
@@ -1508,7 +1508,7 @@ namespace SimpleErectricPowerChecker
         {
             //ユーザ設定にだけ有効
             int iUserSetIndex = 4;
-            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 iUserSetIndex = 2;
             }
@@ -1525,14 +1525,14 @@ namespace SimpleErectricPowerChecker
                     return;
                 }
 
-                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
                 {
                     //動作モードの設定によってパラメータを設定する
                     switch (CmbDeviceSettingMode.SelectedIndex + 1)
                     {
                         case (int)DeviceSettingInformation.DeviceSettingModeT.Mode1:
-                            // The presets follow the mode labels: Type index 0 is Type1 and 1 is
-                            // Type3, and Freq index 0 is 50 Hz and 1 is 60 Hz, matching the order
+                            // The presets follow the mode labels: Type index 0 is Type1p2 and 1 is
+                            // Type3p3, and Freq index 0 is 50 Hz and 1 is 60 Hz, matching the order
                             // the items were added.
                             this.CmbDeviceSettingType.SelectedIndex = 0;
                             this.TxtDeviceSettingVoltage.Text = "100.0";
@@ -1562,13 +1562,13 @@ namespace SimpleErectricPowerChecker
                             break;
                     }
                 }
-                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
                 {
                     //動作モードの設定によってパラメータを設定する
                     switch (CmbDeviceSettingMode.SelectedIndex + 1)
                     {
                         case (int)DeviceSettingInformation.DeviceSettingModeT.Mode1:
-                            // The type, frequency and PF controls are hidden for DCTA_12V but
+                            // The type, frequency and PF controls are hidden for ZN_DCC11 but
                             // still receive preset values. The voltages 12.0 and 24.0 match the
                             // "12V" and "24V" entries.
                             this.CmbDeviceSettingType.SelectedIndex = 0;
@@ -1787,11 +1787,11 @@ namespace SimpleErectricPowerChecker
                 //保存ファイル名を取得する
                 //"ファイル名を入力してください"のダイアログボックス
                 String strFilterString = @"レポートファイル|*.pdf";
-                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+                if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
                 {
                     strFilterString = "CTC " + strFilterString;
                 }
-                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+                else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
                 {
                     strFilterString = "DCC " + strFilterString;
                 }
@@ -1997,13 +1997,13 @@ namespace SimpleErectricPowerChecker
             Double[] values = null;
             Double YOffset = 0.0;
             
-            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
             {
-                // CLSC_50 and CLSCU_50 chart power and DCTA_12V charts current. Any other kind
+                // UNIDENTIFIED and ZN_CTC11 chart power and ZN_DCC11 charts current. Any other kind
                 // draws nothing.
                 values = inData.GetElectricPower();
             }
-            else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 YOffset = -1.0;
                 values = inData.GetElectricCurr();
@@ -2030,7 +2030,7 @@ namespace SimpleErectricPowerChecker
                 maxData = listData.Max();
             }
             // The int casts drop the fraction. Example: min 0.4 and max 7.6 give an axis from 0 to
-            // (int)8.6 = 8. For DCTA_12V, YOffset lowers the minimum by one more unit.
+            // (int)8.6 = 8. For ZN_DCC11, YOffset lowers the minimum by one more unit.
             ChtDeviceData.ChartAreas[CHT_CHARTAREA].AxisY.Minimum = (int)(minData + YOffset);//小数点以下切り捨て
             ChtDeviceData.ChartAreas[CHT_CHARTAREA].AxisY.Maximum = (int)(maxData + 1);        //小数点以下繰り上げ
             // Because maxData is at least minData, the floor is at least 1 and the interval at
@@ -2130,12 +2130,12 @@ namespace SimpleErectricPowerChecker
             cArea.CursorX.IsUserEnabled = true;
             cArea.CursorX.IsUserSelectionEnabled = true;
 
-            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSC_50) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.CLSCU_50))
+            if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.UNIDENTIFIED) || CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_CTC11))
             {
                 cArea.AxisX.Title = "計測時間";
                 cArea.AxisY.Title = "瞬時電力(kW)";
             }
-            else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.DCTA_12V))
+            else if (CLUDeviceInfo.DeviceKind.Equals(DeviceKindEnum.ZN_DCC11))
             {
                 cArea.AxisX.Title = "時刻";
                 cArea.AxisY.Title = "瞬時電流(A)";
@@ -2256,10 +2256,10 @@ namespace SimpleErectricPowerChecker
                                 string tmpPortName = CLUCommandIF.Instance.GetPortName();
                                 if( tmpPortName != null && tmpPortName == tmpDevicename )
                                 {
-                                    // CLSC_50 also serves as the "no device" state, as set in the
+                                    // UNIDENTIFIED also serves as the "no device" state, as set in the
                                     // constructor. It must be set before ResetDisplay, which
                                     // rebuilds the panels for the current kind.
-                                    CLUDeviceInfo.DeviceKind = DeviceKindEnum.CLSC_50;
+                                    CLUDeviceInfo.DeviceKind = DeviceKindEnum.UNIDENTIFIED;
                                     this.ResetDisplay();
                                     WindowState = FormWindowState.Minimized;
                                     // Called directly so the form goes to the tray just as a user

@@ -13,6 +13,11 @@ namespace CustamInstall
 	[RunInstaller(true)]
 	public partial class Installer1 : Installer
 	{
+		public Installer1()
+		{
+			InitializeComponent();
+		}
+
 		//OSバージョン取得
 		private string getWinVer()
 		{

@@ -103,6 +103,18 @@ namespace CLUCommand
             Ring
         };
 
+        /// <summary>
+        /// 記録動作モード (Mode プロパティの値)
+        /// </summary>
+        public enum DeviceSettingModeT : int
+        {
+            Mode1 = 1,
+            Mode2,
+            Mode3,
+            Mode4,
+            Mode5
+        };
+
         
         /// <summary>
         /// 記録動作モード1

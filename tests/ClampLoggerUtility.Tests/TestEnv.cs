@@ -1,0 +1,28 @@
+using System;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ClampLoggerUtility.Tests
+{
+    /// <summary>
+    /// The program runs with the exe's folder as working directory (default.csv lies there).
+    /// </summary>
+    internal static class TestEnv
+    {
+        internal static readonly string BinDir = Path.GetDirectoryName(typeof(TestEnv).Assembly.Location);
+
+        static TestEnv()
+        {
+            Directory.SetCurrentDirectory(BinDir);
+        }
+
+        internal static string NewTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "clu-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}
