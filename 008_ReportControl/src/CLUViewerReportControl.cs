@@ -41,40 +41,20 @@ namespace ReportControl
             pdfPage.Height = XUnit.FromInch(PAGE_HEIGHT / (double)PAGE_DPI);
             // 1ピクセルあたりのポイント数
             double scale = 72.0 / PAGE_DPI;
-            int margin = PAGE_DPI / 2;
-            Rectangle bounds = new Rectangle(margin, margin, PAGE_WIDTH - margin * 2, PAGE_HEIGHT - margin * 2);
-
             using (XGraphics xg = XGraphics.FromPdfPage(pdfPage))
-            using (Bitmap headerImage = new Bitmap(bounds.Width, bounds.Height / 3))
-            using (MemoryStream headerStream = new MemoryStream())
-            using (MemoryStream chartStream = new MemoryStream())
             {
-                //ヘッダー部
-                headerImage.SetResolution(PAGE_DPI, PAGE_DPI);
-                float chartTop;
-                using (Graphics g = Graphics.FromImage(headerImage))
+                ComposePage(inTitle, inData, inChartImage, (image, rect) =>
                 {
-                    g.Clear(Color.White);
-                    chartTop = DrawHeader(g, new Rectangle(0, 0, headerImage.Width, headerImage.Height), inTitle, inData);
-                }
-                headerImage.Save(headerStream, ImageFormat.Png);
-                headerStream.Position = 0;
-                using (XImage image = XImage.FromStream(headerStream))
-                {
-                    xg.DrawImage(image, bounds.Left * scale, bounds.Top * scale, headerImage.Width * scale, headerImage.Height * scale);
-                }
-
-                //グラフ部
-                if (inChartImage != null)
-                {
-                    inChartImage.Save(chartStream, ImageFormat.Png);
-                    chartStream.Position = 0;
-                    RectangleF chartRect = FitChart(inChartImage, new RectangleF(bounds.Left, bounds.Top + chartTop, bounds.Width, bounds.Height - chartTop));
-                    using (XImage image = XImage.FromStream(chartStream))
+                    using (MemoryStream stream = new MemoryStream())
                     {
-                        xg.DrawImage(image, chartRect.Left * scale, chartRect.Top * scale, chartRect.Width * scale, chartRect.Height * scale);
+                        image.Save(stream, ImageFormat.Png);
+                        stream.Position = 0;
+                        using (XImage xImage = XImage.FromStream(stream))
+                        {
+                            xg.DrawImage(xImage, rect.X * scale, rect.Y * scale, rect.Width * scale, rect.Height * scale);
+                        }
                     }
-                }
+                });
             }
             document.Save(fileName);
         }
@@ -92,10 +72,46 @@ namespace ReportControl
                 printDocument.DocumentName = GetTitle(inTitle);
                 printDocument.PrintPage += (sender, e) =>
                 {
-                    DrawPage(e.Graphics, e.MarginBounds, inTitle, inData, inChartImage);
+                    // PDF と同じページ配置を用紙の幅に合わせる
+                    float scale = e.PageBounds.Width / (float)PAGE_WIDTH;
+                    ComposePage(inTitle, inData, inChartImage, (image, rect) =>
+                        e.Graphics.DrawImage(image, rect.X * scale, rect.Y * scale, rect.Width * scale, rect.Height * scale));
                     e.HasMorePages = false;
                 };
                 printDocument.Print();
+            }
+        }
+
+        /// <summary>
+        /// ページ(PAGE_WIDTH × PAGE_HEIGHT ピクセル)を組み立てる。上部にヘッダー画像、その下にグラフ画像を
+        /// 縦横比を保って置き、それぞれを drawImage に渡す。
+        /// </summary>
+        private static void ComposePage(string inTitle, CLUData inData, Bitmap inChartImage, Action<Bitmap, RectangleF> drawImage)
+        {
+            int margin = PAGE_DPI / 2;
+            Rectangle bounds = new Rectangle(margin, margin, PAGE_WIDTH - margin * 2, PAGE_HEIGHT - margin * 2);
+            using (Bitmap header = new Bitmap(bounds.Width, bounds.Height / 3))
+            {
+                header.SetResolution(PAGE_DPI, PAGE_DPI);
+                float chartTop;
+                using (Graphics g = Graphics.FromImage(header))
+                {
+                    g.Clear(Color.White);
+                    chartTop = DrawHeader(g, inTitle, inData);
+                }
+                drawImage(header, new RectangleF(bounds.Left, bounds.Top, header.Width, header.Height));
+
+                if (inChartImage != null)
+                {
+                    float width = bounds.Width;
+                    float height = width * inChartImage.Height / inChartImage.Width;
+                    if (height > bounds.Height - chartTop)
+                    {
+                        height = bounds.Height - chartTop;
+                        width = height * inChartImage.Width / inChartImage.Height;
+                    }
+                    drawImage(inChartImage, new RectangleF(bounds.Left, bounds.Top + chartTop, width, height));
+                }
             }
         }
 
@@ -130,51 +146,24 @@ namespace ReportControl
         }
 
         /// <summary>
-        /// 1ページ分を描画する。ヘッダー情報の下にグラフ画像を配置する。
-        /// </summary>
-        private static void DrawPage(Graphics g, Rectangle bounds, string inTitle, CLUData inData, Bitmap inChartImage)
-        {
-            float chartTop = DrawHeader(g, bounds, inTitle, inData);
-            if (inChartImage != null)
-            {
-                g.DrawImage(inChartImage, FitChart(inChartImage, new RectangleF(bounds.Left, bounds.Top + chartTop, bounds.Width, bounds.Height - chartTop)));
-            }
-        }
-
-        /// <summary>
         /// 表題とヘッダー情報を描画し、描画した高さを返す
         /// </summary>
-        private static float DrawHeader(Graphics g, Rectangle bounds, string inTitle, CLUData inData)
+        private static float DrawHeader(Graphics g, string inTitle, CLUData inData)
         {
-            float y = bounds.Top;
+            float y = 0;
             using (Font titleFont = new Font(FontFamily.GenericSansSerif, 16, FontStyle.Bold))
             using (Font textFont = new Font(FontFamily.GenericSansSerif, 10))
             {
-                g.DrawString(GetTitle(inTitle), titleFont, Brushes.Black, bounds.Left, y);
+                g.DrawString(GetTitle(inTitle), titleFont, Brushes.Black, 0, y);
                 y += titleFont.GetHeight(g) * 2;
                 foreach (string line in GetHeaderLines(inData))
                 {
-                    g.DrawString(line, textFont, Brushes.Black, bounds.Left, y);
+                    g.DrawString(line, textFont, Brushes.Black, 0, y);
                     y += textFont.GetHeight(g) * 1.3f;
                 }
                 y += textFont.GetHeight(g);
             }
-            return y - bounds.Top;
-        }
-
-        /// <summary>
-        /// グラフ画像を縦横比を保って領域内に収める
-        /// </summary>
-        private static RectangleF FitChart(Bitmap inChartImage, RectangleF area)
-        {
-            float width = area.Width;
-            float height = width * inChartImage.Height / inChartImage.Width;
-            if (height > area.Height)
-            {
-                height = area.Height;
-                width = height * inChartImage.Width / inChartImage.Height;
-            }
-            return new RectangleF(area.Left, area.Top, width, height);
+            return y;
         }
     }
 }

@@ -16,6 +16,8 @@ namespace ClampLoggerUtility.Tests
         static TestEnv()
         {
             Directory.SetCurrentDirectory(BinDir);
+            // no USB adapter is attached unless a test attaches one
+            Environment.SetEnvironmentVariable("CLU_USB_DIR", NewTempDir());
         }
 
         internal static string NewTempDir()
