@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -22,6 +23,8 @@ namespace ClampLoggerUtility.Tests
 
         public FormDriver()
         {
+            // the program runs in the exe's folder
+            Directory.SetCurrentDirectory(TestEnv.BinDir);
             // one logger interface per program run
             typeof(CLUCommandIF).GetField("mCompoway", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             List<Form> before = new List<Form>();
