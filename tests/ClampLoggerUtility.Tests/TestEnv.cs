@@ -12,6 +12,10 @@ namespace ClampLoggerUtility.Tests
     internal static class TestEnv
     {
         internal static readonly string BinDir = Path.GetDirectoryName(typeof(TestEnv).Assembly.Location);
+        /// <summary>
+        /// The checkout (tests/ClampLoggerUtility.Tests/bin/Debug/net48 lies five levels down).
+        /// </summary>
+        internal static readonly string Root = Path.GetFullPath(Path.Combine(BinDir, "..", "..", "..", "..", ".."));
 
         static TestEnv()
         {
