@@ -52,6 +52,8 @@ namespace ClampLoggerUtility.Tests
         {
             StartApp();
             FormDriver.WaitFor(() => Text("TxtSerialNo").Length > 0, "the serial number");
+            // Load ends by starting the clock timer
+            FormDriver.WaitFor(() => mApp.UI(() => mApp.Get<System.Timers.Timer>("mPeriodicTimer")) != null, "the end of Load");
             return mApp;
         }
 
