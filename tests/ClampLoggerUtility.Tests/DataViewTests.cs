@@ -203,7 +203,7 @@ namespace ClampLoggerUtility.Tests
             Assert.True(mApp.UI(() => mApp.Form.Visible));
 
             // the PDF printer (cups-pdf) writes into ~/PDF
-            string printed = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
+            string printed = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             Directory.CreateDirectory(printed);
             DateTime before = DateTime.Now.AddSeconds(-1);
             // the designer keeps the print button hidden (Visible = false); its Click runs the print

@@ -115,6 +115,10 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.Click("BtnSetDateTime"));
             FormDriver.WaitFor(() => Text("TxtDateTime").StartsWith(DateTime.Now.ToString("yyyy/MM/dd")), "the synced clock");
             FormDriver.WaitFor(() => mApp.UI(() => mApp.Get<Control>("TxtDateTime").BackColor) != System.Drawing.Color.Red, "the clock in step");
+
+            // exit puts the logger back to wait mode and closes the port
+            mApp.Exit();
+            Assert.False(CLUCommandIF.IsConnected);
         }
 
         [Fact]
