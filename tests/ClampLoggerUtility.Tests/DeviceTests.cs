@@ -382,9 +382,12 @@ namespace ClampLoggerUtility.Tests
         public void SilentLoggerGetsThePowerOffMessageAndTheTray()
         {
             Logger("silent");
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
             StartApp();
 
+            // three tries (ReciveRetryCount) of 1000 ms (Timeout) each before giving up
             Assert.StartsWith("接続機器の電源が入っていないかREC中である可能性があります。", mApp.AnswerMessage(DialogResult.OK));
+            Assert.True(watch.ElapsedMilliseconds >= 3000, watch.ElapsedMilliseconds + " ms");
             FormDriver.WaitFor(() => mApp.UI(() => !mApp.Form.Visible && mApp.Get<NotifyIcon>("IconCLUManager").Visible), "the window in the tray");
         }
 
