@@ -12,7 +12,6 @@ namespace ClampLoggerUtility.Tests
     /// <summary>
     /// Record files (CLUData with default.csv), the report PDF and the device setting modes.
     /// </summary>
-    [Collection("Program")]
     public class CLUDataFileTests : IDisposable
     {
         private readonly string mDir = TestEnv.NewTempDir();
