@@ -286,6 +286,31 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>
+        /// The extent of one value over every non-empty point; 0 to 1 when there is none.
+        /// </summary>
+        private void GetDataRange(Func<DataPoint, double> value, out double min, out double max)
+        {
+            min = double.MaxValue;
+            max = double.MinValue;
+            foreach (Series series in Series)
+            {
+                foreach (DataPoint point in series.Points)
+                {
+                    if (!point.IsEmpty)
+                    {
+                        min = Math.Min(min, value(point));
+                        max = Math.Max(max, value(point));
+                    }
+                }
+            }
+            if (min > max)
+            {
+                min = 0;
+                max = 1;
+            }
+        }
+
+        /// <summary>
         /// The X range shown: the zoomed view, else every non-empty point.
         /// </summary>
         private void GetXRange(ChartArea area, out double min, out double max)
@@ -296,24 +321,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 max = area.AxisX.ScaleView.ViewMaximum;
                 return;
             }
-            min = double.MaxValue;
-            max = double.MinValue;
-            foreach (Series series in Series)
-            {
-                foreach (DataPoint point in series.Points)
-                {
-                    if (!point.IsEmpty)
-                    {
-                        min = Math.Min(min, point.XValue);
-                        max = Math.Max(max, point.XValue);
-                    }
-                }
-            }
-            if (min > max)
-            {
-                min = 0;
-                max = 1;
-            }
+            GetDataRange(point => point.XValue, out min, out max);
             if (min == max)
             {
                 max = min + 1;
@@ -329,23 +337,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             max = area.AxisY.Maximum;
             if (double.IsNaN(min) || double.IsNaN(max))
             {
-                double dataMin = double.MaxValue, dataMax = double.MinValue;
-                foreach (Series series in Series)
-                {
-                    foreach (DataPoint point in series.Points)
-                    {
-                        if (!point.IsEmpty)
-                        {
-                            dataMin = Math.Min(dataMin, point.YValues[0]);
-                            dataMax = Math.Max(dataMax, point.YValues[0]);
-                        }
-                    }
-                }
-                if (dataMin > dataMax)
-                {
-                    dataMin = 0;
-                    dataMax = 1;
-                }
+                double dataMin, dataMax;
+                GetDataRange(point => point.YValues[0], out dataMin, out dataMax);
                 if (double.IsNaN(min)) min = dataMin;
                 if (double.IsNaN(max)) max = dataMax;
             }
