@@ -46,13 +46,19 @@ static int adapter_path(int index, char *path)
     return result;
 }
 
+/* nonzero when handle names an opened adapter */
+static int is_open(int handle)
+{
+    return handle >= 1 && handle <= MAX_OPEN && open_paths[handle - 1][0] != 0;
+}
+
 /* replaces line number (0-3) of the opened adapter's file */
 static int set_line(int handle, int number, const char *value)
 {
     char lines[4][LINE_LEN];
     FILE *file;
     int i;
-    if (handle < 1 || handle > MAX_OPEN || open_paths[handle - 1][0] == 0) {
+    if (!is_open(handle)) {
         return 1;
     }
     file = fopen(open_paths[handle - 1], "r");
@@ -107,7 +113,7 @@ int CP210X_Open(int lDevice, int *lHandle)
 
 int CP210X_Close(int lHandle)
 {
-    if (lHandle < 1 || lHandle > MAX_OPEN || open_paths[lHandle - 1][0] == 0) {
+    if (!is_open(lHandle)) {
         return 1;
     }
     open_paths[lHandle - 1][0] = 0;
@@ -140,5 +146,5 @@ int CP210X_SetProductString(int lHandle, const char *ProductStr, int lLength)
 
 int CP210X_Reset(int lHandle)
 {
-    return (lHandle < 1 || lHandle > MAX_OPEN || open_paths[lHandle - 1][0] == 0);
+    return !is_open(lHandle);
 }
