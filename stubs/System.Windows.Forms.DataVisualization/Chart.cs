@@ -468,6 +468,15 @@ namespace System.Windows.Forms.DataVisualization.Charting
             get { return ChartAreas.Count > 0 && ChartAreas[0].CursorX.IsUserSelectionEnabled; }
         }
 
+        /// <summary>
+        /// A pixel X kept inside the plot area.
+        /// </summary>
+        private int ClampToPlot(int x)
+        {
+            Rectangle plot = PlotRectangle;
+            return Math.Max(plot.Left, Math.Min(plot.Right, x));
+        }
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left && SelectionEnabled && PlotRectangle.Contains(e.X, e.Y))
@@ -482,8 +491,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             if (mSelectStart >= 0)
             {
-                Rectangle plot = PlotRectangle;
-                mSelectEnd = Math.Max(plot.Left, Math.Min(plot.Right, e.X));
+                mSelectEnd = ClampToPlot(e.X);
                 Invalidate();
             }
             base.OnMouseMove(e);
@@ -497,7 +505,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (mSelectStart >= 0)
             {
                 Rectangle plot = PlotRectangle;
-                int end = Math.Max(plot.Left, Math.Min(plot.Right, e.X));
+                int end = ClampToPlot(e.X);
                 if (Math.Abs(end - mSelectStart) > 2)
                 {
                     ChartArea area = ChartAreas[0];
