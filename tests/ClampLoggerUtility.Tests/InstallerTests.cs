@@ -24,7 +24,7 @@ namespace ClampLoggerUtility.Tests
                 try
                 {
                     return File.ReadAllText("/proc/" + pid + "/cmdline").Contains("ClampLoggerUtility.exe")
-                        && (folder == null || new DirectoryInfo("/proc/" + pid + "/cwd").FullName == folder || ReadLink("/proc/" + pid + "/cwd") == folder);
+                        && (folder == null || ReadLink("/proc/" + pid + "/cwd") == folder);
                 }
                 catch (Exception)
                 {
