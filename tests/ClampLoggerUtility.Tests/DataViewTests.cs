@@ -64,11 +64,6 @@ namespace ClampLoggerUtility.Tests
             return mApp.UI(() => mApp.Get<CLUData>("mData"));
         }
 
-        private string Text(string controlName)
-        {
-            return mApp.UI(() => mApp.Get<Control>(controlName).Text);
-        }
-
         [Fact]
         public void StartWithoutALoggerGoesToTheTrayOpenRestoresAndExitAsksFirst()
         {
@@ -78,8 +73,8 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.ClickMenu("c_OpenToolStripMenuItem"));
             Assert.True(mApp.UI(() => mApp.Form.Visible && mApp.Form.WindowState == FormWindowState.Normal));
             Assert.False(mApp.UI(() => mApp.Get<NotifyIcon>("IconCLUManager").Visible));
-            FormDriver.WaitFor(() => Text("TxtBatteryRemainder") == "---%", "battery dashes");
-            Assert.Equal("----/--/-- --:--:--", Text("TxtDateTime"));
+            FormDriver.WaitFor(() => mApp.Text("TxtBatteryRemainder") == "---%", "battery dashes");
+            Assert.Equal("----/--/-- --:--:--", mApp.Text("TxtDateTime"));
 
             mApp.ClickMenu("c_CloseToolStripMenuItem");
             Assert.Equal("Clamp Logger Utilityを終了しますか？", mApp.AnswerMessage(DialogResult.No));
@@ -96,11 +91,11 @@ namespace ClampLoggerUtility.Tests
 
             OpenFile(file);
 
-            Assert.Equal("2026/02/03 04:05:00", Text("LblBeginDateTimeValue"));
-            Assert.Equal("2026/02/03 04:05:20", Text("LblEndDateTimeValue"));
-            Assert.Equal("3", Text("LblDataCount"));
-            Assert.Equal("200.0", Text("TxtMeasurementParamsVoltage"));
-            Assert.Equal("0.50", Text("TxtMeasurementParamsPF"));
+            Assert.Equal("2026/02/03 04:05:00", mApp.Text("LblBeginDateTimeValue"));
+            Assert.Equal("2026/02/03 04:05:20", mApp.Text("LblEndDateTimeValue"));
+            Assert.Equal("3", mApp.Text("LblDataCount"));
+            Assert.Equal("200.0", mApp.Text("TxtMeasurementParamsVoltage"));
+            Assert.Equal("0.50", mApp.Text("TxtMeasurementParamsPF"));
             Assert.Equal(new double[] { 1.0, 2.0, 0.5 }, ChartValues());
             Assert.True(mApp.UI(() => mApp.Get<Button>("BntSaveToFile").Enabled));
         }
@@ -114,7 +109,7 @@ namespace ClampLoggerUtility.Tests
 
             OpenFile(file);
 
-            Assert.Equal("2", Text("LblDataCount"));
+            Assert.Equal("2", mApp.Text("LblDataCount"));
             Assert.Equal(new double[] { 1.5, 2.5 }, ChartValues());
         }
 
@@ -149,8 +144,8 @@ namespace ClampLoggerUtility.Tests
 
             // mode 2: 3p3, 220 V, PF 0.8
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbMeasurementParamsMode").SelectedIndex = 1));
-            Assert.Equal("220.0", Text("TxtMeasurementParamsVoltage"));
-            Assert.Equal("0.80", Text("TxtMeasurementParamsPF"));
+            Assert.Equal("220.0", mApp.Text("TxtMeasurementParamsVoltage"));
+            Assert.Equal("0.80", mApp.Text("TxtMeasurementParamsPF"));
             Assert.Equal(new double[] { 3.0484, 6.0968 }, ChartValues());
 
             string saved = Path.Combine(mDir, "saved.csv");

@@ -51,15 +51,10 @@ namespace ClampLoggerUtility.Tests
         private FormDriver StartConnected()
         {
             StartApp();
-            FormDriver.WaitFor(() => Text("TxtSerialNo").Length > 0, "the serial number");
+            FormDriver.WaitFor(() => mApp.Text("TxtSerialNo").Length > 0, "the serial number");
             // Load ends by starting the clock timer
             FormDriver.WaitFor(() => mApp.UI(() => mApp.Get<System.Timers.Timer>("mPeriodicTimer")) != null, "the end of Load");
             return mApp;
-        }
-
-        private string Text(string controlName)
-        {
-            return mApp.UI(() => mApp.Get<Control>(controlName).Text);
         }
 
         private string[][] ListRows()
@@ -86,8 +81,8 @@ namespace ClampLoggerUtility.Tests
             Assert.Equal("2 , 3番目のデータが読み出せませんでした", mApp.AnswerMessage(DialogResult.OK));
             FormDriver.WaitFor(() => ListRows().Length == 4, "the record list");
             Assert.True(mApp.UI(() => mApp.Form.Visible));
-            Assert.Equal("A123456", Text("TxtSerialNo"));
-            Assert.Equal("ZN-CTC11", Text("TxtDeviceName"));
+            Assert.Equal("A123456", mApp.Text("TxtSerialNo"));
+            Assert.Equal("ZN-CTC11", mApp.Text("TxtDeviceName"));
             Assert.Equal(DeviceKindEnum.ZN_CTC11, CLUDeviceInfo.DeviceKind);
             string[][] rows = ListRows();
             Assert.Equal(new[] { "1", "2026/12/01 09:00:00", "2026/12/01 09:00:04", "2", "3", "True" }, rows[0]);
@@ -108,12 +103,12 @@ namespace ClampLoggerUtility.Tests
             Logger("serial C000001", "battery 880", "clock 2020-01-01T00:00:00");
             StartConnected();
 
-            FormDriver.WaitFor(() => Text("TxtDateTime").StartsWith("2020/01/01"), "the logger's clock");
+            FormDriver.WaitFor(() => mApp.Text("TxtDateTime").StartsWith("2020/01/01"), "the logger's clock");
             Assert.Equal(System.Drawing.Color.Red, mApp.UI(() => mApp.Get<Control>("TxtDateTime").BackColor));
-            FormDriver.WaitFor(() => Text("TxtBatteryRemainder") == "49 %", "the battery");
+            FormDriver.WaitFor(() => mApp.Text("TxtBatteryRemainder") == "49 %", "the battery");
 
             mApp.Finish(mApp.Click("BtnSetDateTime"));
-            FormDriver.WaitFor(() => Text("TxtDateTime").StartsWith(DateTime.Now.ToString("yyyy/MM/dd")), "the synced clock");
+            FormDriver.WaitFor(() => mApp.Text("TxtDateTime").StartsWith(DateTime.Now.ToString("yyyy/MM/dd")), "the synced clock");
             FormDriver.WaitFor(() => mApp.UI(() => mApp.Get<Control>("TxtDateTime").BackColor) != System.Drawing.Color.Red, "the clock in step");
 
             // exit puts the logger back to wait mode and closes the port
@@ -130,11 +125,11 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.Click("BtnSettingsDownload"));
             Assert.Equal(4, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingType").SelectedIndex));
-            Assert.Equal("150.0", Text("TxtDeviceSettingVoltage"));
+            Assert.Equal("150.0", mApp.Text("TxtDeviceSettingVoltage"));
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
-            Assert.Equal("0.70", Text("TxtDeviceSettingPF"));
-            Assert.Equal("10", Text("CmbDeviceSettingInterval"));
-            Assert.Equal("2.5", Text("TxtDeviceSettingLowCut"));
+            Assert.Equal("0.70", mApp.Text("TxtDeviceSettingPF"));
+            Assert.Equal("10", mApp.Text("CmbDeviceSettingInterval"));
+            Assert.Equal("2.5", mApp.Text("TxtDeviceSettingLowCut"));
 
             // preset mode 2 (3p3, 220 V, 50 Hz, PF 0.8), interval 30 s
             mApp.Finish(mApp.Start(() =>
@@ -148,9 +143,9 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 0));
             mApp.Finish(mApp.Click("BtnSettingsDownload"));
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
-            Assert.Equal("220.0", Text("TxtDeviceSettingVoltage"));
+            Assert.Equal("220.0", mApp.Text("TxtDeviceSettingVoltage"));
             Assert.Equal(0, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
-            Assert.Equal("30", Text("CmbDeviceSettingInterval"));
+            Assert.Equal("30", mApp.Text("CmbDeviceSettingInterval"));
 
             // user setting: the fields are sent as typed
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 4));
@@ -163,8 +158,8 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 0));
             mApp.Finish(mApp.Click("BtnSettingsDownload"));
             Assert.Equal(4, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
-            Assert.Equal("123.4", Text("TxtDeviceSettingVoltage"));
-            Assert.Equal("0.55", Text("TxtDeviceSettingPF"));
+            Assert.Equal("123.4", mApp.Text("TxtDeviceSettingVoltage"));
+            Assert.Equal("0.55", mApp.Text("TxtDeviceSettingPF"));
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
         }
 
@@ -200,11 +195,11 @@ namespace ClampLoggerUtility.Tests
             StartConnected();
 
             Assert.Equal(DeviceKindEnum.ZN_DCC11, CLUDeviceInfo.DeviceKind);
-            FormDriver.WaitFor(() => Text("TxtDeviceSettingZeroAdj") == "0.25", "the zero-adjust value");
-            Assert.Equal("0.5", Text("CmbDeviceSettingInterval"));
+            FormDriver.WaitFor(() => mApp.Text("TxtDeviceSettingZeroAdj") == "0.25", "the zero-adjust value");
+            Assert.Equal("0.5", mApp.Text("CmbDeviceSettingInterval"));
 
             mApp.Finish(mApp.Click("BtnZeroAdjSettingsreset"));
-            Assert.Equal("0", Text("TxtDeviceSettingZeroAdj"));
+            Assert.Equal("0", mApp.Text("TxtDeviceSettingZeroAdj"));
         }
 
         private string[] Download(string folder)
@@ -324,17 +319,17 @@ namespace ClampLoggerUtility.Tests
             DeviceChange(0x8000, logger.Port);
 
             Assert.True(mApp.UI(() => mApp.Form.Visible));
-            Assert.Equal("A123456", Text("TxtSerialNo"));
+            Assert.Equal("A123456", mApp.Text("TxtSerialNo"));
             Assert.Single(ListRows());
 
             DeviceChange(0x8004, "/dev/other");
-            Assert.Equal("A123456", Text("TxtSerialNo"));
+            Assert.Equal("A123456", mApp.Text("TxtSerialNo"));
 
             DeviceChange(0x8004, logger.Port);
-            Assert.Equal("", Text("TxtSerialNo"));
+            Assert.Equal("", mApp.Text("TxtSerialNo"));
             Assert.Empty(ListRows());
-            Assert.Equal("", Text("TxtDeviceName"));
-            Assert.Equal("---%", Text("TxtBatteryRemainder"));
+            Assert.Equal("", mApp.Text("TxtDeviceName"));
+            Assert.Equal("---%", mApp.Text("TxtBatteryRemainder"));
             // The code then minimizes the window, and its Resize handler hides it to the tray once
             // WindowState reads Minimized; Mono's X11 driver reads a shown window's state back from
             // the X server, where it stays Normal, so that last step is not observable here.
@@ -370,12 +365,12 @@ namespace ClampLoggerUtility.Tests
 
             StartApp();
             FormDriver.WaitFor(() => mApp.UI(() => !mApp.Form.Visible), "the window in the tray");
-            Assert.Equal("", Text("TxtSerialNo"));
+            Assert.Equal("", mApp.Text("TxtSerialNo"));
             mApp.Dispose();
 
             Settings.Default["DeviceName"] = "Field Logger";
             StartConnected();
-            Assert.Equal("R000001", Text("TxtSerialNo"));
+            Assert.Equal("R000001", mApp.Text("TxtSerialNo"));
         }
 
         [Fact]

@@ -75,13 +75,13 @@ namespace ClampLoggerUtility.Tests
             return text;
         }
 
-        private static T Find<T>(List<Form> notThese) where T : Form
+        private static Form FindForm(Func<Form, bool> match)
         {
             try
             {
                 foreach (Form f in Application.OpenForms)
                 {
-                    if (f is T && !notThese.Contains(f)) return (T)f;
+                    if (match(f)) return f;
                 }
             }
             catch (InvalidOperationException)
@@ -91,24 +91,24 @@ namespace ClampLoggerUtility.Tests
             return null;
         }
 
+        private static T Find<T>(List<Form> notThese) where T : Form
+        {
+            return (T)FindForm(f => f is T && !notThese.Contains(f));
+        }
+
         private static Form FindByTypeName(string typeName)
         {
-            try
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f.GetType().FullName == typeName && f.Visible) return f;
-                }
-            }
-            catch (InvalidOperationException)
-            {
-            }
-            return null;
+            return FindForm(f => f.GetType().FullName == typeName && f.Visible);
         }
 
         public T Get<T>(string fieldName)
         {
             return (T)Form.GetType().GetField(fieldName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
+        }
+
+        public string Text(string controlName)
+        {
+            return UI(() => Get<Control>(controlName).Text);
         }
 
         /// <summary>
