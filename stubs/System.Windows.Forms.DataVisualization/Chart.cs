@@ -3,6 +3,7 @@
 // Minimum/Maximum/Interval, X labels with LabelStyle.Format (DateTime X values are stored as OLE
 // dates), axis titles, the dotted grid and each line series with markers, skipping empty points.
 // With CursorX.IsUserSelectionEnabled a drag zooms the X axis; ScaleView.ZoomReset shows all.
+// Like the real chart it repaints itself when its points, series, areas, axes or view change.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -18,13 +19,53 @@ namespace System.Windows.Forms.DataVisualization.Charting
     public enum ScrollBarButtonStyles { None, SmallScroll }
     public enum SeriesChartType { Point, Line }
 
-    public class ChartNamedElement
+    /// <summary>
+    /// A part of the chart; Changed asks the chart that owns it to repaint.
+    /// </summary>
+    public class ChartElement
+    {
+        internal Action Changed = delegate { };
+
+        protected void Set<T>(ref T field, T value)
+        {
+            field = value;
+            Changed();
+        }
+    }
+
+    public class ChartNamedElement : ChartElement
     {
         public string Name { get; set; }
     }
 
-    public class ChartNamedElementCollection<T> : Collection<T> where T : ChartNamedElement
+    /// <summary>
+    /// Adding or clearing items asks the chart that owns the collection to repaint.
+    /// </summary>
+    public class ChartElementCollection<T> : Collection<T>
     {
+        internal Action Changed = delegate { };
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            Changed();
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            Changed();
+        }
+    }
+
+    public class ChartNamedElementCollection<T> : ChartElementCollection<T> where T : ChartNamedElement
+    {
+        protected override void InsertItem(int index, T item)
+        {
+            item.Changed = () => Changed();
+            base.InsertItem(index, item);
+        }
+
         public T this[string name]
         {
             get
@@ -68,9 +109,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public bool Auto { get; set; }
     }
 
-    public class LabelStyle
+    public class LabelStyle : ChartElement
     {
-        public string Format { get; set; }
+        private string mFormat;
+
+        public string Format { get { return mFormat; } set { Set(ref mFormat, value); } }
     }
 
     public class Grid
@@ -103,7 +146,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
     /// <summary>
     /// The zoomed part of an axis; NaN bounds show all.
     /// </summary>
-    public class AxisScaleView
+    public class AxisScaleView : ChartElement
     {
         internal double ViewMinimum = double.NaN;
         internal double ViewMaximum = double.NaN;
@@ -120,17 +163,24 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             ViewMinimum = Math.Min(viewStart, viewEnd);
             ViewMaximum = Math.Max(viewStart, viewEnd);
+            Changed();
         }
 
         public void ZoomReset(int numberOfViews)
         {
             ViewMinimum = double.NaN;
             ViewMaximum = double.NaN;
+            Changed();
         }
     }
 
-    public class Axis
+    public class Axis : ChartElement
     {
+        private double mMinimum;
+        private double mMaximum;
+        private double mInterval;
+        private string mTitle;
+
         public Axis()
         {
             Minimum = double.NaN;
@@ -141,15 +191,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
             MajorTickMark = new TickMark();
             ScrollBar = new AxisScrollBar();
             ScaleView = new AxisScaleView();
+            LabelStyle.Changed = () => Changed();
+            ScaleView.Changed = () => Changed();
         }
 
-        public double Minimum { get; set; }
-        public double Maximum { get; set; }
-        public double Interval { get; set; }
+        public double Minimum { get { return mMinimum; } set { Set(ref mMinimum, value); } }
+        public double Maximum { get { return mMaximum; } set { Set(ref mMaximum, value); } }
+        public double Interval { get { return mInterval; } set { Set(ref mInterval, value); } }
         public DateTimeIntervalType IntervalType { get; set; }
         public DateTimeIntervalType IntervalOffsetType { get; set; }
         public bool IsStartedFromZero { get; set; }
-        public string Title { get; set; }
+        public string Title { get { return mTitle; } set { Set(ref mTitle, value); } }
         public LabelStyle LabelStyle { get; set; }
         public Grid MajorGrid { get; set; }
         public TickMark MajorTickMark { get; set; }
@@ -174,6 +226,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             AxisY2 = new Axis();
             CursorX = new Cursor();
             InnerPlotPosition = new ElementPosition();
+            AxisX.Changed = () => Changed();
+            AxisY.Changed = () => Changed();
         }
 
         public Axis AxisX { get; private set; }
@@ -197,7 +251,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public bool IsEmpty { get; set; }
     }
 
-    public class DataPointCollection : Collection<DataPoint>
+    public class DataPointCollection : ChartElementCollection<DataPoint>
     {
         /// <summary>
         /// DateTime X values are stored as OLE Automation dates.
@@ -215,6 +269,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Series()
         {
             Points = new DataPointCollection();
+            Points.Changed = () => Changed();
             Color = Color.Empty;
         }
 
@@ -246,10 +301,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private int mSelectStart = -1;
         private int mSelectEnd = -1;
 
+        /// <summary>
+        /// A repaint has been asked for and not yet done.
+        /// </summary>
+        private bool mRepaintPending;
+
         public Chart()
         {
             ChartAreas = new ChartAreaCollection();
             Series = new SeriesCollection();
+            ChartAreas.Changed = OnElementChanged;
+            Series.Changed = OnElementChanged;
             BackColor = Color.White;
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
         }
@@ -257,6 +319,18 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public ChartAreaCollection ChartAreas { get; private set; }
         public SeriesCollection Series { get; private set; }
         public ChartColorPalette Palette { get; set; }
+
+        /// <summary>
+        /// What the chart draws has changed: one repaint serves every change before it.
+        /// </summary>
+        private void OnElementChanged()
+        {
+            if (!mRepaintPending)
+            {
+                mRepaintPending = true;
+                Invalidate();
+            }
+        }
 
         public void BeginInit()
         {
@@ -350,6 +424,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         protected override void OnPaint(PaintEventArgs e)
         {
+            mRepaintPending = false;
             Graphics g = e.Graphics;
             g.Clear(BackColor);
             if (ChartAreas.Count == 0)
