@@ -13,9 +13,11 @@ if [ -z "${DISPLAY:-}" ]; then
 fi
 dotnet build "$root/ClampLoggerUtility.slnx" >/dev/null
 mkdir -p "$CLU_USB_DIR"
-socat PTY,link="$port",raw,echo=0,ignoreeof EXEC:"mono $root/stubs/LoggerStandIn/bin/Debug/net48/LoggerStandIn.exe $records $port" &
-socat_pid=$!
-trap 'kill $socat_pid 2>/dev/null' EXIT
-for i in $(seq 1 100); do [ -e "$CLU_USB_DIR/$(basename "$port")" ] && break; sleep 0.1; done
+adapter="$CLU_USB_DIR/$(basename "$port")"
+# however the logger ends (Ctrl+C, socat, the script's end), it is unplugged: its adapter file goes
+{ socat PTY,link="$port",raw,echo=0,ignoreeof EXEC:"mono $root/stubs/LoggerStandIn/bin/Debug/net48/LoggerStandIn.exe $records $port" || true; rm -f "$adapter"; } &
+logger_pid=$!
+trap 'set +e; pkill -P $logger_pid socat; wait $logger_pid' EXIT
+for i in $(seq 1 100); do [ -e "$adapter" ] && break; sleep 0.1; done
 cd "$root/001_SimpleErectricPowerChecker/bin/Debug/net48"
 LD_PRELOAD="$root/stubs/native/bin/libmodemshim.so" MONO_IOMAP=all mono ClampLoggerUtility.exe
