@@ -58,8 +58,16 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
     }
 
-    public class ChartNamedElementCollection<T> : ChartElementCollection<T> where T : ChartNamedElement
+    public class ChartNamedElementCollection<T> : ChartElementCollection<T> where T : ChartNamedElement, new()
     {
+        public T Add(string name)
+        {
+            T item = new T();
+            item.Name = name;
+            Add(item);
+            return item;
+        }
+
         protected override void InsertItem(int index, T item)
         {
             item.Changed = () => Changed();
@@ -84,24 +92,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class ChartAreaCollection : ChartNamedElementCollection<ChartArea>
     {
-        public ChartArea Add(string name)
-        {
-            ChartArea area = new ChartArea();
-            area.Name = name;
-            Add(area);
-            return area;
-        }
     }
 
     public class SeriesCollection : ChartNamedElementCollection<Series>
     {
-        public Series Add(string name)
-        {
-            Series series = new Series();
-            series.Name = name;
-            Add(series);
-            return series;
-        }
     }
 
     public class ElementPosition
