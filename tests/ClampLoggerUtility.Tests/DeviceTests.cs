@@ -116,6 +116,18 @@ namespace ClampLoggerUtility.Tests
             Assert.False(CLUCommandIF.IsConnected);
         }
 
+        /// <summary>
+        /// Applies the settings tab to the logger, then reads them back from another mode.
+        /// </summary>
+        private void UploadSettingsThenReadBack()
+        {
+            IAsyncResult click = mApp.Click("BtnSettingsUpload");
+            Assert.Equal("機器の設定値を変更しました。", mApp.AnswerMessage(DialogResult.OK));
+            mApp.Finish(click);
+            mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 0));
+            mApp.Finish(mApp.Click("BtnSettingsDownload"));
+        }
+
         [Fact]
         public void SettingsAreReadThenAppliedAsAPresetModeAndAsTheUserSetting()
         {
@@ -137,11 +149,7 @@ namespace ClampLoggerUtility.Tests
                 mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 1;
                 mApp.Get<ComboBox>("CmbDeviceSettingInterval").SelectedIndex = 5;
             }));
-            IAsyncResult click = mApp.Click("BtnSettingsUpload");
-            Assert.Equal("機器の設定値を変更しました。", mApp.AnswerMessage(DialogResult.OK));
-            mApp.Finish(click);
-            mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 0));
-            mApp.Finish(mApp.Click("BtnSettingsDownload"));
+            UploadSettingsThenReadBack();
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
             Assert.Equal("220.0", mApp.Text("TxtDeviceSettingVoltage"));
             Assert.Equal(0, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
@@ -152,11 +160,7 @@ namespace ClampLoggerUtility.Tests
             mApp.Finish(mApp.Type("TxtDeviceSettingVoltage", "123.4"));
             mApp.Finish(mApp.Type("TxtDeviceSettingPF", "0.55"));
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex = 1));
-            click = mApp.Click("BtnSettingsUpload");
-            Assert.Equal("機器の設定値を変更しました。", mApp.AnswerMessage(DialogResult.OK));
-            mApp.Finish(click);
-            mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 0));
-            mApp.Finish(mApp.Click("BtnSettingsDownload"));
+            UploadSettingsThenReadBack();
             Assert.Equal(4, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
             Assert.Equal("123.4", mApp.Text("TxtDeviceSettingVoltage"));
             Assert.Equal("0.55", mApp.Text("TxtDeviceSettingPF"));
