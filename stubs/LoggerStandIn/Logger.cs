@@ -71,13 +71,25 @@ namespace LoggerStandIn
         private int mSelected = 1;
         private bool mSilent;
         /// <summary>
-        /// Command (MRC+SRC) to fault: "bcc", "end=XX" or "response=XXXX".
+        /// The node number this logger answers to; null answers every node.
+        /// </summary>
+        private string mNode;
+        /// <summary>
+        /// Command (MRC+SRC) to fault: "bcc", "nobcc", "end=XX" or "response=XXXX".
         /// </summary>
         private readonly Dictionary<string, string> mFaults = new Dictionary<string, string>();
         /// <summary>
         /// XMODEM blocks whose first sending has a wrong checksum.
         /// </summary>
         private readonly HashSet<int> mBadBlocks = new HashSet<int>();
+        /// <summary>
+        /// XMODEM blocks sent once more after their first ACK, as when the ACK is lost.
+        /// </summary>
+        private readonly HashSet<int> mDupBlocks = new HashSet<int>();
+        /// <summary>
+        /// XMODEM blocks that always arrive in two pieces.
+        /// </summary>
+        private readonly HashSet<int> mSplitBlocks = new HashSet<int>();
 
         public static int Main(string[] args)
         {
@@ -129,8 +141,11 @@ namespace LoggerStandIn
                     case "clock": mClockOffset = DateTime.Parse(words[1], CultureInfo.InvariantCulture) - DateTime.Now; break;
                     case "zeroadjust": mZeroAdjust = float.Parse(words[1], CultureInfo.InvariantCulture); break;
                     case "silent": mSilent = true; break;
+                    case "node": mNode = words[1]; break;
                     case "fault": mFaults[words[1]] = words[2]; break;
                     case "badblock": mBadBlocks.Add(int.Parse(words[1])); break;
+                    case "dupblock": mDupBlocks.Add(int.Parse(words[1])); break;
+                    case "splitblock": mSplitBlocks.Add(int.Parse(words[1])); break;
                     case "settings":
                         for (int i = 1; i < words.Length; i++)
                         {
@@ -230,6 +245,10 @@ namespace LoggerStandIn
         {
             string node = Encoding.ASCII.GetString(frame, 1, 2);
             string subAddress = Encoding.ASCII.GetString(frame, 3, 2);
+            if (mNode != null && node != mNode)
+            {
+                return;
+            }
             if (Bcc(frame, 1, frame.Length) != bcc)
             {
                 Reply(node, subAddress, "13", "", "", "");
@@ -395,7 +414,7 @@ namespace LoggerStandIn
             {
                 reply[reply.Length - 1] ^= 0xFF;
             }
-            mOut.Write(reply, 0, reply.Length);
+            mOut.Write(reply, 0, fault == "nobcc" ? reply.Length - 1 : reply.Length);
             mOut.Flush();
         }
 
@@ -432,13 +451,20 @@ namespace LoggerStandIn
                     sum += block[i];
                 }
                 block[131] = mBadBlocks.Remove(n) ? (byte)(sum + 1) : sum;
-                mOut.Write(block, 0, block.Length);
+                int split = mSplitBlocks.Contains(n) ? block.Length / 2 : 0;
+                mOut.Write(block, 0, split);
+                mOut.Flush();
+                if (split > 0)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+                mOut.Write(block, split, block.Length - split);
                 mOut.Flush();
                 int answer;
                 while ((answer = ReadByte()) != ACK && answer != NAK)
                 {
                 }
-                if (answer == ACK)
+                if (answer == ACK && !mDupBlocks.Remove(n))
                 {
                     n++;
                 }
