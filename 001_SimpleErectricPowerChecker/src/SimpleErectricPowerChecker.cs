@@ -1317,7 +1317,7 @@ namespace SimpleErectricPowerChecker
                                 double.Parse(TxtDeviceSettingVoltage.Text),
                                 (DeviceSettingInformation.FreqT)(CmbDeviceSettingFreq.SelectedIndex),
                                 double.Parse(TxtDeviceSettingPF.Text),
-                                (DeviceSettingInformation.IntervalT)(CmbDeviceSettingInterval.SelectedIndex),
+                                DeviceSettingInformation.IndexToIntervalT(CLUDeviceInfo.DeviceKind, CmbDeviceSettingInterval.SelectedIndex),
                                 double.Parse(TxtDeviceSettingLowCut.Text),
                                 (DeviceSettingInformation.MemoryT)(CmbDeviceSettingMemory.SelectedIndex)));
                 }
@@ -1326,7 +1326,7 @@ namespace SimpleErectricPowerChecker
                     //設定データを取得する。
                     CLUCommandIF.Instance.SetDeviceSettingInformationCommand(new DeviceSettingInformation(
                                 CmbDeviceSettingMode.SelectedIndex + 1,
-                                (DeviceSettingInformation.IntervalT)(CmbDeviceSettingInterval.SelectedIndex),
+                                DeviceSettingInformation.IndexToIntervalT(CLUDeviceInfo.DeviceKind, CmbDeviceSettingInterval.SelectedIndex),
                                 double.Parse(TxtDeviceSettingLowCut.Text),
                                 (DeviceSettingInformation.MemoryT)(CmbDeviceSettingMemory.SelectedIndex)));
                 }
@@ -1448,7 +1448,7 @@ namespace SimpleErectricPowerChecker
             try
             {
                 result = ((Chart)sender).HitTest(e.X, e.Y);
-                if (result == null && result.Object == null)
+                if (result == null || result.Object == null)
                 {
                     return;
                 }
@@ -1759,6 +1759,7 @@ namespace SimpleErectricPowerChecker
                 //記録情報の印刷処理を行う。
                 CLUViewerReportControl viewerCtl = new CLUViewerReportControl();
                 viewerCtl.Print("", mData, imageBitmapPrt);
+                imageBitmapPrt.Dispose();
                 
                 //表示のレポートの大きさを編集モードに変更する。
                 ChtDeviceData.Size = new Size( saveChtSizePrt.Width, saveChtSizePrt.Height);
@@ -1809,6 +1810,7 @@ namespace SimpleErectricPowerChecker
             {
                 MessageBox.Show("レポート保存に失敗しました");
                 TraceWriter.Instance.OutPutErrorTraceLine(ex.Message);
+                return;
             }
 
             try
@@ -1822,6 +1824,8 @@ namespace SimpleErectricPowerChecker
                 //ファイル保存用のデータをレポート化してファイル保存する。
                 CLUViewerReportControl viewerCtl = new CLUViewerReportControl();
                 viewerCtl.Save("", mData, imageBitmapPrt, saveFileDialog1.FileName);
+                imageBitmapPrt.Dispose();
+                MessageBox.Show("保存完了しました。", "",MessageBoxButtons.OK);
             }
             catch (Exception ex)
             {
@@ -1832,7 +1836,6 @@ namespace SimpleErectricPowerChecker
             {
                 //レポート保存用のダイアログを表示のサイズに戻す。
                 ChtDeviceData.Size = new Size(saveChtSize.Width, saveChtSize.Height);
-                MessageBox.Show("保存完了しました。", "",MessageBoxButtons.OK);
                 this.Visible = true;
             }
         }

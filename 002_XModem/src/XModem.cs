@@ -32,6 +32,11 @@ namespace XModem
 			if(inPacket[130] != CalcSum(inPacket, 2, 128)){
 				throw new Exception("パリティエラー");
 			}
+			// A block sent again because its Ack was lost carries the previous block's number. It is
+			// acknowledged and not appended a second time.
+			if(inPacket[0] == (byte)(mDataLength / 128)){
+				return;
+			}
 			// Blocks are appended, so mData must hold every block. A transfer longer than the
 			// buffer makes this copy throw.
 			Array.Copy(inPacket, 2, mData, mDataLength, 128);
@@ -107,8 +112,7 @@ namespace XModem
 				}catch{
 					mSerialIF.Send(Nak);
 					tryCount++;
-					// tryCount is never reset after a good block, so the 30 failures are counted
-					// over the whole transfer.
+					// tryCount counts the failures of one block; a good block resets it.
 					if(tryCount < 30)continue;
 					throw new Exception("受信プロトコル異常です。");
 				}
@@ -133,6 +137,7 @@ namespace XModem
 					if(tryCount < 30)continue;
 					throw new Exception("受信プロトコル異常です。");
 				}
+				tryCount = 0;
 				try{
 					mSerialIF.Send(Ack);
 				}catch{
@@ -144,7 +149,10 @@ namespace XModem
 			}catch{
 				throw new Exception("Ack送信異常です。");
 			}
-			return packet.Data;
+			// Only the received bytes are returned, not the rest of the buffer.
+			byte[] data = new byte[packet.DataLength];
+			Array.Copy(packet.Data, data, packet.DataLength);
+			return data;
 		}
 	}
 }

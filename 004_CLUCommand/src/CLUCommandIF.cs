@@ -1063,12 +1063,16 @@ namespace CLUCommand
             CompowayF.CompowayCommand.ParamaterAccessCommand paramaterAccessCommand;
             CompowayF.CompowayCommand.ParamaterAccessResponse paramaterAccessResponse;
             // コマンド生成
-            paramaterAccessCommand = new CompowayF.CompowayCommand.ParamaterAccessCommand("00", "00", "0", "C000", "000C", 1);
+            paramaterAccessCommand = new CompowayF.CompowayCommand.ParamaterAccessCommand(mNode, mSubAddress, mSID, "C000", "000C", 1);
             // レスポンス生成
             paramaterAccessResponse = new CompowayF.CompowayCommand.ParamaterAccessResponse();
             // コマンド送信
             CompowayCommandController cmdctrl = new CompowayCommandController(this.mSerial, mReciveRetryCount);
-            bool status = cmdctrl.SendPacket(paramaterAccessCommand, paramaterAccessResponse);
+            bool status;
+            lock (mCommandLocker)
+            {
+                status = cmdctrl.SendPacket(paramaterAccessCommand, paramaterAccessResponse);
+            }//lock (mCommandLocker)
 
             // 失敗
             if (status == false)

@@ -89,9 +89,7 @@ namespace CLUCommand
         public CLUData(CLUData inData)
         {
             mHeader = new CLUDataHeader(inData.Header);
-            // The sample list is shared, not copied, so adding to or changing Data on either
-            // object shows in both. Only the header is independent.
-            mData = inData.mData;
+            mData = new List<float>(inData.mData);
         }
 
         /// <summary>

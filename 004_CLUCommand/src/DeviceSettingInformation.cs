@@ -240,7 +240,6 @@ namespace CLUCommand
             }
             set
             {
-                mMode = value;
                 String errMsg = "設定できないモードです。";
                 // The allowed modes depend on the device kind at the moment of setting, not when
                 // the object was created.
@@ -305,7 +304,7 @@ namespace CLUCommand
                             throw new Exception(errMsg);
                     }
                 }
-                
+                mMode = value;
             }
         }
 
@@ -752,7 +751,8 @@ namespace CLUCommand
             {
                 data[ix + 0] = (byte)trans[ix];
             }
-            trans = ((int)Interval).ToString("X8");
+            // The device's interval code is the item's index in the kind's interval list.
+            trans = IntervalTToIndex(CLUDeviceInfo.DeviceKind, Interval).ToString("X8");
             for (int ix = 0; ix < 8; ix++)
             {
                 data[ix + 8] = (byte)trans[ix];
@@ -779,8 +779,8 @@ namespace CLUCommand
             {
                 data[ix + 40] = (byte)trans[ix];
             }
-            // The cast truncates rather than rounds: PF 0.8 becomes 80, written as "00000050".
-            trans = ((int)(mPF * 100.0)).ToString("X8");
+            // Rounded, as PF 0.57 gives 56.999...: PF 0.8 becomes 80, written as "00000050".
+            trans = ((int)Math.Round(mPF * 100.0)).ToString("X8");
             for (int ix = 0; ix < 8; ix++)
             {
                 data[ix + 48] = (byte)trans[ix];

@@ -56,8 +56,8 @@ namespace CompowayF.CompowayCommand
 
     public override byte[] CreatePacket()
     {
-      // Read when both strings are null, otherwise write. The serial number is used whenever it is
-      // non-null, whatever the address.
+      // Read when both strings are null, otherwise write. Address "0000" is written with the serial
+      // number, "0010" with the manager information.
       if (this.mSerialNumber == null && this.mManagerInfomation == null)
       {
         this.CommandText = this.ReadStringAreaInfomation();
@@ -122,7 +122,7 @@ namespace CompowayF.CompowayCommand
       commandData[10] = (byte)mElementCount.ToString(ADDRESS0000)[2];
       commandData[11] = (byte)mElementCount.ToString(ADDRESS0000)[3];
       string elementData;
-      if (mSerialNumber != null)
+      if (mAddress == ADDRESS0000)
       {
         elementData = mSerialNumber;
       }

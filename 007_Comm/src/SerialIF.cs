@@ -255,7 +255,12 @@ namespace Comm
             byte[] recvByte = new byte[inLength];
             try
             {
-                mSerial.Read(recvByte, 0, inLength);
+                // Read returns what has arrived so far, so it is called until inLength bytes are in.
+                int count = 0;
+                while (count < inLength)
+                {
+                    count += mSerial.Read(recvByte, count, inLength - count);
+                }
             }
             catch
             {

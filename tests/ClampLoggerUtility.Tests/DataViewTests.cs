@@ -187,8 +187,14 @@ namespace ClampLoggerUtility.Tests
             StartRestored();
             OpenFile(file);
 
-            string pdf = Path.Combine(mDir, "report.pdf");
+            // a report that cannot be written gets the failure message alone
             IAsyncResult click = mApp.Click("BntImageFileToFile");
+            mApp.AnswerFile("saveFileDialog1", Path.Combine(mDir, "missing", "report.pdf"));
+            Assert.Equal("レポート保存に失敗しました", mApp.AnswerMessage(DialogResult.OK));
+            mApp.Finish(click);
+
+            string pdf = Path.Combine(mDir, "report.pdf");
+            click = mApp.Click("BntImageFileToFile");
             mApp.AnswerFile("saveFileDialog1", pdf);
             Assert.Equal("保存完了しました。", mApp.AnswerMessage(DialogResult.OK));
             mApp.Finish(click);

@@ -155,16 +155,22 @@ namespace ClampLoggerUtility.Tests
             Assert.Equal(0, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
             Assert.Equal("30", mApp.Text("CmbDeviceSettingInterval"));
 
+            // settings read from the logger and written back as they are keep their interval
+            CLUCommandIF.Instance.SetDeviceSettingInformationCommand(CLUCommandIF.Instance.GetDeviceSettingInformationCommand());
+            mApp.Finish(mApp.Click("BtnSettingsDownload"));
+            Assert.Equal("30", mApp.Text("CmbDeviceSettingInterval"));
+
             // user setting: the fields are sent as typed
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex = 4));
             mApp.Finish(mApp.Type("TxtDeviceSettingVoltage", "123.4"));
-            mApp.Finish(mApp.Type("TxtDeviceSettingPF", "0.55"));
+            mApp.Finish(mApp.Type("TxtDeviceSettingPF", "0.57"));
             mApp.Finish(mApp.Start(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex = 1));
             UploadSettingsThenReadBack();
             Assert.Equal(4, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingMode").SelectedIndex));
             Assert.Equal("123.4", mApp.Text("TxtDeviceSettingVoltage"));
-            Assert.Equal("0.55", mApp.Text("TxtDeviceSettingPF"));
+            Assert.Equal("0.57", mApp.Text("TxtDeviceSettingPF"));
             Assert.Equal(1, mApp.UI(() => mApp.Get<ComboBox>("CmbDeviceSettingFreq").SelectedIndex));
+            Assert.Equal("30", mApp.Text("CmbDeviceSettingInterval"));
         }
 
         [Fact]
@@ -195,7 +201,8 @@ namespace ClampLoggerUtility.Tests
         [Fact]
         public void DcLoggerShowsItsZeroAdjustValueAndResetsIt()
         {
-            Logger("kind ZN-DCC11", "serial D000001", "zeroadjust 0.25", "settings interval=0 mode=1 voltage=12.0 pf=1.00");
+            Logger("kind ZN-DCC11", "node 05", "serial D000001", "zeroadjust 0.25", "settings interval=0 mode=1 voltage=12.0 pf=1.00");
+            Settings.Default["Node"] = "05";
             StartConnected();
 
             Assert.Equal(DeviceKindEnum.ZN_DCC11, CLUDeviceInfo.DeviceKind);
@@ -260,10 +267,13 @@ namespace ClampLoggerUtility.Tests
         }
 
         [Fact]
-        public void ABlockWithABadChecksumIsNakedAndSentAgain()
+        public void BlocksArrivingBadTwiceOrInPiecesAreEachKeptOnce()
         {
-            string samples = Samples(70, 0.5f);
-            Logger("serial A123456", AC_RECORD + samples, "badblock 2");
+            // 32 blocks: the first 30 each come first with a bad checksum, block 31 comes again after
+            // its ACK, block 32 in two pieces
+            string samples = Samples(32 * 32, 0.5f);
+            Logger(new[] { "serial A123456", AC_RECORD + samples, "dupblock 31", "splitblock 32" }
+                .Concat(Enumerable.Range(1, 30).Select(n => "badblock " + n)).ToArray());
             StartConnected();
 
             string[] files = Download(TestEnv.NewTempDir());
@@ -392,6 +402,7 @@ namespace ClampLoggerUtility.Tests
 
         [Theory]
         [InlineData("fault 0701 bcc", "BCC異常：BCC_ERROR")]
+        [InlineData("fault 0701 nobcc", "日時取得コマンド送受信に失敗しました。")]
         [InlineData("fault 0701 end=0F", "終了コード異常：0F")]
         [InlineData("fault 0701 response=1001", "レスポンスコード異常：1001")]
         public void ABadReplyIsRaised(string fault, string message)

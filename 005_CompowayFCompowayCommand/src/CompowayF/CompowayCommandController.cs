@@ -69,6 +69,7 @@ namespace CompowayF
           }
           catch
           {
+            reciveData = null;
             continue;
           }
 
