@@ -19,5 +19,5 @@ adapter="$CLU_USB_DIR/$(basename "$port")"
 logger_pid=$!
 trap 'set +e; pkill -P $logger_pid socat; wait $logger_pid' EXIT
 for i in $(seq 1 100); do [ -e "$adapter" ] && break; sleep 0.1; done
-cd "$root/001_SimpleErectricPowerChecker/bin/Debug/net48"
+cd "$root/SimpleErectricPowerChecker/bin/Debug/net48"
 LD_PRELOAD="$root/stubs/native/bin/libmodemshim.so" MONO_IOMAP=all mono ClampLoggerUtility.exe

@@ -48,7 +48,7 @@ namespace ClampLoggerUtility.Tests
             string manager = Path.Combine(dir, "Clamp Logger Utility", "Manager");
             string drivers = Path.Combine(manager, "Driver", "CP210x_Windows7_8_8.1_Drivers");
             Directory.CreateDirectory(drivers);
-            string program = Path.Combine(TestEnv.Root, "001_SimpleErectricPowerChecker", "bin", "Debug", "net48");
+            string program = Path.Combine(TestEnv.Root, "SimpleErectricPowerChecker", "bin", "Debug", "net48");
             foreach (string file in Directory.GetFiles(program))
             {
                 File.Copy(file, Path.Combine(manager, Path.GetFileName(file)));
