@@ -684,7 +684,7 @@ namespace CLUCommand
                 List<CLUDataHeader> res = new List<CLUDataHeader>();
 
                 // ヘッダー取得エラーとなったブロック番号
-                List<Int32> isInvalidDataHeader = new List<Int32>();
+                List<Int32> invalidHeaderBlocks = new List<Int32>();
 
                 // コマンド生成
                 VariableAreaAccessCommand cmdTotal = new VariableAreaAccessCommand(mNode, mSubAddress, mSID, "40", "0000", 1);
@@ -756,12 +756,12 @@ namespace CLUCommand
                     }
 
                     // 指定したNoのヘッダーデータ取得を解析
-                    Byte[] DataTotal = resTotal.ElementData;
+                    Byte[] headerData = resTotal.ElementData;
 
 
                     // ヘッダーデータの記録日時を読む
                     // ヘッダー不正フラグ
-                    bool ErrorCorrectiondataReadInvalidFlag = false;
+                    bool isInvalidHeader = false;
                     // From here on, each field is eight ASCII hex characters at offsets 16, 24,
                     // 32, 40, 48, 56 and 64, which together fill the nine elements requested.
                     // Convert.ToInt32 with base 16 reads "FFFFFFFF" as -1, so the lower-bound
@@ -771,77 +771,77 @@ namespace CLUCommand
                     // The first twelve bytes are ASCII digits read as YYMMDDhhmmss and rebuilt as
                     // "20YY/MM/DD hh:mm:ss". A date that does not parse marks the block invalid
                     // instead of throwing. TryParse follows the current culture.
-                    if (DateTime.TryParse("20" + ((char)DataTotal[0]).ToString() + ((char)DataTotal[1]).ToString() + "/" + ((char)DataTotal[2]).ToString() + ((char)DataTotal[3]).ToString() + "/" + ((char)DataTotal[4]).ToString() + ((char)DataTotal[5]).ToString() + " " + ((char)DataTotal[6]).ToString() + ((char)DataTotal[7]).ToString() + ":" + ((char)DataTotal[8]).ToString() + ((char)DataTotal[9]).ToString() + ":" + ((char)DataTotal[10]).ToString() + ((char)DataTotal[11]).ToString(), out dataDate) == false)
+                    if (DateTime.TryParse("20" + ((char)headerData[0]).ToString() + ((char)headerData[1]).ToString() + "/" + ((char)headerData[2]).ToString() + ((char)headerData[3]).ToString() + "/" + ((char)headerData[4]).ToString() + ((char)headerData[5]).ToString() + " " + ((char)headerData[6]).ToString() + ((char)headerData[7]).ToString() + ":" + ((char)headerData[8]).ToString() + ((char)headerData[9]).ToString() + ":" + ((char)headerData[10]).ToString() + ((char)headerData[11]).ToString(), out dataDate) == false)
                     {
                         // データ記録時刻は"年月日時分秒"の形式に限る
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // ヘッダーデータのインデックスを読む
-                    int dummyCh = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 16, 8), 16);
+                    // 記録間隔
+                    int intervalIndex = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 16, 8), 16);
                     // 範囲外は不正
-                    if (dummyCh > maxIndex || dummyCh < 0)
+                    if (intervalIndex > maxIndex || intervalIndex < 0)
                     {
                         // maxIndex depends on CLUDeviceInfo.DeviceKind, so the kind must be set
                         // before headers are read.
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // サンプリング周期
-                    int samplingCycle = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 24, 8), 16);
+                    // データ数
+                    int dataCount = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 24, 8), 16);
                     // 範囲外は不正
-                    if (samplingCycle > 1720320 || samplingCycle < 0)
+                    if (dataCount > 1720320 || dataCount < 0)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // 1p2/3p4 motジャンパ
-                    int p12p34motjample = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 32, 8), 16);
+                    // 測定タイプ
+                    int type = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 32, 8), 16);
                     // 0～1
-                    if (p12p34motjample > 1 || p12p34motjample < 0)
+                    if (type > 1 || type < 0)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // ダミーパルス
-                    int dummyPulse = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 40, 8), 16);
-                    // ダミーパルスは10～65000
-                    if (dummyPulse > 65000 || dummyPulse < 10)
+                    // 適用回路電圧
+                    int voltage = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 40, 8), 16);
+                    // 適用回路電圧は10～65000
+                    if (voltage > 65000 || voltage < 10)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // 平均化回数
-                    int averageNum = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 48, 8), 16);
+                    // 周波数
+                    int freq = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 48, 8), 16);
                     // 0～1
-                    if (averageNum > 1 || averageNum < 0)
+                    if (freq > 1 || freq < 0)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // GD調整値
-                    int GDsettingValue = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 56, 8), 16);
-                    // GD調整値は1～100
-                    if (GDsettingValue > 100 || GDsettingValue < 1)
+                    // 力率
+                    int pf = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 56, 8), 16);
+                    // 力率は1～100
+                    if (pf > 100 || pf < 1)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
-                    // 燃料電池台数
-                    int FuelCelladditionalSetting = Convert.ToInt32(Encoding.ASCII.GetString(DataTotal, 64, 8), 16);
-                    // 燃料電池台数は1～199
-                    if (FuelCelladditionalSetting > 199 || FuelCelladditionalSetting < 1)
+                    // 最小カットオフ値
+                    int lowCut = Convert.ToInt32(Encoding.ASCII.GetString(headerData, 64, 8), 16);
+                    // 最小カットオフ値は1～199
+                    if (lowCut > 199 || lowCut < 1)
                     {
-                        ErrorCorrectiondataReadInvalidFlag = true;
+                        isInvalidHeader = true;
                     }
 
                     // ヘッダー取得できている時はデータ構造クラスにデータを格納する
-                    if (ErrorCorrectiondataReadInvalidFlag == false)
+                    if (isInvalidHeader == false)
                     {
-                        // Stored values are scaled: dummy pulse 10..65000 becomes 1.0..6500.0, the
-                        // GD value 1..100 becomes 0.01..1.00, and the cell count 1..199 becomes
-                        // 0.1..19.9. The memory mode is always EndStop here.
-                        CLUDataHeader header = new CLUDataHeader(dataDate, samplingCycle, new DeviceSettingInformation((DeviceSettingInformation.TypeT)p12p34motjample, dummyPulse / 10.0d, (DeviceSettingInformation.FreqT)averageNum, GDsettingValue / 100.0d, DeviceSettingInformation.IndexToIntervalT(CLUDeviceInfo.DeviceKind, dummyCh), FuelCelladditionalSetting / 10.0d, DeviceSettingInformation.MemoryT.EndStop));
+                        // Stored values are scaled: voltage 10..65000 becomes 1.0..6500.0, the PF
+                        // 1..100 becomes 0.01..1.00, and the low cut 1..199 becomes 0.1..19.9.
+                        // The memory mode is always EndStop here.
+                        CLUDataHeader header = new CLUDataHeader(dataDate, dataCount, new DeviceSettingInformation((DeviceSettingInformation.TypeT)type, voltage / 10.0d, (DeviceSettingInformation.FreqT)freq, pf / 100.0d, DeviceSettingInformation.IndexToIntervalT(CLUDeviceInfo.DeviceKind, intervalIndex), lowCut / 10.0d, DeviceSettingInformation.MemoryT.EndStop));
 
                         res.Add(header);
                     }
@@ -858,7 +858,7 @@ namespace CLUCommand
 
                         res.Add(header);
                         // This stores the zero-based index; the message below adds one.
-                        isInvalidDataHeader.Add(i);
+                        invalidHeaderBlocks.Add(i);
 
                     }
                 }
@@ -867,16 +867,16 @@ namespace CLUCommand
                 DataHeaderReadFailed = false;
                 DataHeaderReadFailedMessage = "このメッセージが表示された場合は動作不良です";
 				// データヘッダー取得エラー有りのとき
-                if (isInvalidDataHeader.Count > 0)
+                if (invalidHeaderBlocks.Count > 0)
                 {
                     DataHeaderReadFailedMessage = "";
 
-                    for (int b = 0; b < isInvalidDataHeader.Count; b++)
+                    for (int b = 0; b < invalidHeaderBlocks.Count; b++)
                     {
                         // Block numbers are printed 1-based. For example, failures at i = 1 and i
                         // = 4 give "2 , 5番目のデータが読み出せませんでした".
-                        DataHeaderReadFailedMessage += (isInvalidDataHeader[b] + 1).ToString("d");
-                        if (b < isInvalidDataHeader.Count - 1)
+                        DataHeaderReadFailedMessage += (invalidHeaderBlocks[b] + 1).ToString("d");
+                        if (b < invalidHeaderBlocks.Count - 1)
                         {
                             DataHeaderReadFailedMessage += " , ";
                         }
