@@ -21,7 +21,7 @@ namespace CLUCommand
     public class CLUCommandIF : IDisposable
     {
         // バッテリー残量取得
-        private const double BATTERY_MAX = 105.0f;          // フル充電
+        private const double BATTERY_MAX = 105.0;           // フル充電
 
         #region シングルトン
         /// <summary>
@@ -518,23 +518,23 @@ namespace CLUCommand
                     else
                     {
                         // 取ってきたデータを計算してみせる
-                        double MAX = 965.0f, MIN = 798.0f;
+                        double MAX = 965.0, MIN = 798.0;
                         // ElementData holds ASCII hex text, so the value is parsed from a string.
                         // Non-hex text throws FormatException from Convert.
                         double VAL = Convert.ToInt32(Encoding.ASCII.GetString(res1.ElementData), 16);
                         // Maps the raw reading linearly so that MIN gives 0 and MAX gives 100,
                         // then clamps to 0..100. For example, hex "0370" is 880, and (100 / 167) *
                         // (880 - 965) + 100 is about 49.1, which is returned as "49 %".
-                        double DATA = ((100.0f / (MAX - MIN)) * (VAL - MAX)) + 100.0f;
+                        double DATA = ((100.0 / (MAX - MIN)) * (VAL - MAX)) + 100.0;
 
-                        if (DATA > 100.0f)
+                        if (DATA > 100.0)
                         {
-                            DATA = 100.0f;
+                            DATA = 100.0;
                         }
 
-                        if (DATA < 0.0f)
+                        if (DATA < 0.0)
                         {
-                            DATA = 0.0f;
+                            DATA = 0.0;
                         }
 
                         return DATA.ToString("0") + " %";
@@ -991,11 +991,11 @@ namespace CLUCommand
                 res.Node = mNode;
                 cmd.CreatePacket();
                 // v.F送信結果
-                CompowayCommandController cmdCtrl1 = new CompowayCommandController(mSerial, mReciveRetryCount);
-                bool cmdCtrl = cmdCtrl1.SendPacket(cmd, res);
+                CompowayCommandController cmdctrl = new CompowayCommandController(mSerial, mReciveRetryCount);
+                bool status = cmdctrl.SendPacket(cmd, res);
 
                 // 失敗
-                if (cmdCtrl == false)
+                if (status == false)
                 {
                     throw new Exception("データ取得に失敗しました。");
                 }
