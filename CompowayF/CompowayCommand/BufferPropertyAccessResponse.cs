@@ -50,7 +50,7 @@ namespace CompowayF.CompowayCommand
       }
 
       this.mFormat = Encoding.ASCII.GetString(analyedPacket, 0, FORMATLENGTH);
-      this.mBufferCount = System.Convert.ToInt32(Encoding.ASCII.GetString(analyedPacket, 8, 4));
+      this.mBufferCount = System.Convert.ToInt32(Encoding.ASCII.GetString(analyedPacket, FORMATLENGTH, 4));
     }
   }
 }

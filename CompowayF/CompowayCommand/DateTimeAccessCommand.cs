@@ -89,7 +89,7 @@ namespace CompowayF.CompowayCommand
     /// </summary>
     private byte[] WriteDateTimeInfomation()
     {
-      DateTime outTime; outTime=new DateTime();      
+      DateTime outTime;
       // mDate is round-tripped through a culture-formatted string. A failure throws before any
       // bytes are built.
       if (DateTime.TryParse(mDate.ToString(), out outTime) == false)

@@ -117,13 +117,12 @@ namespace CompowayF.CompowayCommand
       }
 
       // Nine bytes is the seven-byte header plus ETX and BCC, i.e. a frame with no body.
-      if (responseData.Length < 9)
+      if (responseData.Length < RES_HEADER_SIZE + FOOTER_SIZE)
       {
         return null;
       }
 
-      bool ifstatuscontrolcodeOK = ControlCodeCheck(responseData);
-      if (ifstatuscontrolcodeOK == false)
+      if (ControlCodeCheck(responseData) == false)
       {
         return null;
       }
@@ -149,9 +148,8 @@ namespace CompowayF.CompowayCommand
       }
 
       // Strips the seven header bytes and two footer bytes, so a 25-byte frame yields 16 bytes.
-      byte[] analyedResponseData = new byte[responseData.Length - 9];
-      byte[] sorceData = responseData;
-      Array.Copy(sorceData, 7, analyedResponseData, 0, (responseData.Length - 9));
+      byte[] analyedResponseData = new byte[responseData.Length - (RES_HEADER_SIZE + FOOTER_SIZE)];
+      Array.Copy(responseData, RES_HEADER_SIZE, analyedResponseData, 0, analyedResponseData.Length);
       return analyedResponseData;
     }
 

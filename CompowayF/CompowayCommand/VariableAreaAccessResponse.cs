@@ -29,9 +29,7 @@ namespace CompowayF.CompowayCommand
         /// </summary>
         public override void ParsePacket(byte[] inPacket)
         {
-            byte[] tmpData = base.AnalyedResponse(inPacket);
-
-            mElementData = tmpData;
+            mElementData = base.AnalyedResponse(inPacket);
         }
     }
 }

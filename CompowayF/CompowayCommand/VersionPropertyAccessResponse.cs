@@ -9,7 +9,7 @@ namespace CompowayF.CompowayCommand
         private const string SRC = "01";
 
         //フォーマット情報長
-        private const short FORMATLENGTH = (short)8;
+        private const short FORMATLENGTH = 8;
 
         private string mFormat;
         private string mVersion;
@@ -47,8 +47,8 @@ namespace CompowayF.CompowayCommand
             // The first 8 bytes are the format and the rest is the version. A 20-byte payload
             // gives an 8-character format and a 12-character version. Exactly 8 bytes gives an
             // empty version.
-            mFormat  =Encoding.ASCII.GetString(tmpData, 0, 8);
-            mVersion = Encoding.ASCII.GetString(tmpData, 8, tmpData.Length - 8);
+            mFormat  =Encoding.ASCII.GetString(tmpData, 0, FORMATLENGTH);
+            mVersion = Encoding.ASCII.GetString(tmpData, FORMATLENGTH, tmpData.Length - FORMATLENGTH);
         }
     }
 }
