@@ -81,17 +81,16 @@ namespace CompowayF.CompowayCommand
         throw new Exception("通信データを作成できません。");
       }
 
-      // ADDRESS0000 doubles as the format string for the count, padding it to four digits, so 7
-      // gives "0007".
+      // The count is padded to four digits, so 7 gives "0007".
       return new byte[]
       {
                 (byte)MRC[0],(byte)MRC[1],
                 (byte)SRC_R[0],(byte)SRC_R[1],
                 (byte)mAddress[0],(byte)mAddress[1],(byte)mAddress[2],(byte)mAddress[3],
-                (byte)mElementCount.ToString(ADDRESS0000)[0],
-                (byte)mElementCount.ToString(ADDRESS0000)[1],
-                (byte)mElementCount.ToString(ADDRESS0000)[2],
-                (byte)mElementCount.ToString(ADDRESS0000)[3]
+                (byte)mElementCount.ToString("0000")[0],
+                (byte)mElementCount.ToString("0000")[1],
+                (byte)mElementCount.ToString("0000")[2],
+                (byte)mElementCount.ToString("0000")[3]
       };
     }
 
@@ -117,10 +116,10 @@ namespace CompowayF.CompowayCommand
       commandData[5] = (byte)mAddress[1];
       commandData[6] = (byte)mAddress[2];
       commandData[7] = (byte)mAddress[3];
-      commandData[8] = (byte)mElementCount.ToString(ADDRESS0000)[0];
-      commandData[9] = (byte)mElementCount.ToString(ADDRESS0000)[1];
-      commandData[10] = (byte)mElementCount.ToString(ADDRESS0000)[2];
-      commandData[11] = (byte)mElementCount.ToString(ADDRESS0000)[3];
+      commandData[8] = (byte)mElementCount.ToString("0000")[0];
+      commandData[9] = (byte)mElementCount.ToString("0000")[1];
+      commandData[10] = (byte)mElementCount.ToString("0000")[2];
+      commandData[11] = (byte)mElementCount.ToString("0000")[3];
       string elementData;
       if (mAddress == ADDRESS0000)
       {

@@ -20,9 +20,9 @@ namespace CompowayF.CompowayCommand
         private string mAddress;
         private int mElementCount;
 
-        // 適用機種
-        private string mSerialNumber;
         // 製番
+        private string mSerialNumber;
+        // 適用機種
         private string mManagerInfomation;
 
         public string Address
