@@ -104,7 +104,7 @@ namespace SimpleErectricPowerChecker
         /// </summary>
         private enum DBT_DEVICECHANGE : int
         {
-            DBT_DEVICEARRIAL = 0x8000, // デバイスが挿入された/構成に新規に追加された
+            DBT_DEVICEARRIVAL = 0x8000, // デバイスが挿入された/構成に新規に追加された
             DBT_DEVICEREMOVECOMPLETE = 0x8004, // デバイスが削除された
             DBT_DEVNODES_CHANGED = 0x0007, // デバイス構成が変更された
         }
@@ -114,10 +114,6 @@ namespace SimpleErectricPowerChecker
         /// </summary>
         private enum DBT_DEVTP : int
         {
-            /// <summary>
-            /// WndProc compares dbcv_devicetype with the literal 3, which equals DBT_DEVTYP_PORT
-            /// here. Keep the two in step.
-            /// </summary>
             DBT_DEVTYP_OEM = 0x00000000,//フォーマットなしのOEM定義のデバイスの種類。
             DBT_DEVTYP_DEVNODE = 0x00000001,//基本的なデバイスのノード。
             DBT_DEVTYP_VOLUME = 0x00000002,//フォーマット済みのストレージ ボリューム。
@@ -2201,7 +2197,7 @@ namespace SimpleErectricPowerChecker
                     if (IntPtr.Zero != m.LParam)
                     {
                         // 挿された時の処理
-                        if (((int)m.WParam) == (int)DBT_DEVICECHANGE.DBT_DEVICEARRIAL)
+                        if (((int)m.WParam) == (int)DBT_DEVICECHANGE.DBT_DEVICEARRIVAL)
                         {
                             // Windows passes LParam as a pointer to a broadcast structure whose
                             // first three uint fields are read here. With the default sequential
@@ -2212,7 +2208,7 @@ namespace SimpleErectricPowerChecker
                                 = (DEV_BROADCAST_VOLUME)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_VOLUME));
                             
                             //タイプ：DBT_DEVTYP_PORT(0x00000003)
-                            if (3 == tmpDBV.dbcv_devicetype)
+                            if ((uint)DBT_DEVTP.DBT_DEVTYP_PORT == tmpDBV.dbcv_devicetype)
                             {
                                 //パラメーターはデバイス名
                                 string drivename = Marshal.PtrToStringUni((System.IntPtr)(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_VOLUME))));
@@ -2251,7 +2247,7 @@ namespace SimpleErectricPowerChecker
                             DEV_BROADCAST_VOLUME tmpDBV 
                                 = (DEV_BROADCAST_VOLUME)Marshal.PtrToStructure(m.LParam, typeof(DEV_BROADCAST_VOLUME));
                             //タイプ：DBT_DEVTYP_PORT(0x00000003)
-                            if (3 == tmpDBV.dbcv_devicetype)
+                            if ((uint)DBT_DEVTP.DBT_DEVTYP_PORT == tmpDBV.dbcv_devicetype)
                             {
                                 // Only removal of the port currently held by CLUCommandIF resets
                                 // the display. Removals of other ports are ignored.
