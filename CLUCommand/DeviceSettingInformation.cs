@@ -692,10 +692,9 @@ namespace CLUCommand
 
             }
 
-            int mode = System.Convert.ToInt32(Encoding.ASCII.GetString(inCommunicationData, 2 * 8, 8));
             // Stored directly, bypassing the Mode setter, so no check is made and no preset is
             // applied.
-            mMode = mode;
+            mMode = System.Convert.ToInt32(Encoding.ASCII.GetString(inCommunicationData, 2 * 8, 8));
 
             int type = System.Convert.ToInt32(Encoding.ASCII.GetString(inCommunicationData, 3 * 8, 8));
             switch (type)

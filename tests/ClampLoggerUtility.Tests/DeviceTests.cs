@@ -13,7 +13,7 @@ using Xunit;
 namespace ClampLoggerUtility.Tests
 {
     /// <summary>
-    /// The device jobs, through the window, against the logger stand-in.
+    /// What the window does with a logger attached, against the logger stand-in.
     /// </summary>
     public class DeviceTests : IDisposable
     {
