@@ -518,8 +518,8 @@ namespace CLUCommand
                 }
 
                 // Field 3 is the column WriteFile fills from mData, not the power column.
-                float watt = float.Parse(data[3].Trim());
-                dataList.Add(watt);
+                float current = float.Parse(data[3].Trim());
+                dataList.Add(current);
             }
 
             return dataList;

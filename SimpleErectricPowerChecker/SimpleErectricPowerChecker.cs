@@ -2211,14 +2211,14 @@ namespace SimpleErectricPowerChecker
                             if ((uint)DBT_DEVTP.DBT_DEVTYP_PORT == tmpDBV.dbcv_devicetype)
                             {
                                 //パラメーターはデバイス名
-                                string drivename = Marshal.PtrToStringUni((System.IntPtr)(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_VOLUME))));
+                                string portName = Marshal.PtrToStringUni((System.IntPtr)(m.LParam.ToInt64() + Marshal.SizeOf(typeof(DEV_BROADCAST_VOLUME))));
                                 try
                                 {
                                     // Only the first port to arrive is connected. While a device
                                     // is connected, further port arrivals are ignored.
                                     if( CLUCommandIF.IsConnected == false )
                                     {
-                                        DeviceConnect(drivename);
+                                        DeviceConnect(portName);
                                         c_OpenToolStripMenuItem_Click(null, null);
                                         DispChangeDeviceSetting(CLUDeviceInfo.DeviceKind, false);
                                         DispChangeDeviceData(CLUDeviceInfo.DeviceKind, false);
